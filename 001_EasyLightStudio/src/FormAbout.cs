@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace EasyLightStudio
+{
+	public class FormAbout : Form
+	{
+		public FormAbout()
+		{
+		}
+	}
+}
