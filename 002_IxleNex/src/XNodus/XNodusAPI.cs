@@ -108,7 +108,7 @@ namespace IxleNex.XNodus
 	}
 
 	/// <summary>Security Device Context. No Session Open means that the context must be open somewhere else first (important for multithread and multiprocess support on the same device)</summary>
-	public interface IXNodusDeviceContext : IXNodusDevCtxBase, IXNodusDeviceContextData { }
+	public interface IXNodusDeviceContext : IXNodusDevCtxBase { }
 
 	/// <summary>XNodus device API</summary>
 	public interface IXNodus : IXNodusDevCtxBase
