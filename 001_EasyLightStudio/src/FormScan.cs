@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace EasyLightStudio
+{
+	public class FormScan : Form
+	{
+		public FormScan(TreeView controllerTreeView, Project project)
+		{
+		}
+	}
+}
