@@ -2956,12 +2956,10 @@ namespace IxleNex.XLight
                     retrieved_data = new Date.XLightDateInfo(t_data);
                     break;
                 case XLT_DATE_TYPE_SIGNED_DATE_CMD:
-                    // The 16-byte challenge is copied from offset 8 (XLT_DATE_INFO_D + 0). The
-                    // time is read from the fixed offset 32, not from an offset built from the
-                    // named constants.
+                    // The 16-byte challenge is copied from offset 8 (XLT_DATE_INFO_D + 0).
                     byte[] challenge = new byte[16];
                     Array.Copy(data, (XLT_DATE_INFO_D + XLT_DATE_SIGNED_CMD_CHALLENGE_ADDR), challenge, 0, challenge.Length);
-                    t_data = new Date.XLightDateSignedDateCmd(challenge, Utils.uti_lten32_read(data, 32));
+                    t_data = new Date.XLightDateSignedDateCmd(challenge, Utils.uti_lten32_read(data, XLT_DATE_INFO_D + XLT_DATE_SIGNED_CMD_TIME_ADDR));
                     retrieved_data = new Date.XLightDateInfo(t_data);
                     break;
                 case XLT_DATE_TYPE_DATA:

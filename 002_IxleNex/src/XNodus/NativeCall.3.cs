@@ -54,7 +54,7 @@ namespace IxleNex.XNodus
             throw new XndXltException(-99);
         }
 
-        private static int dummy_xnd_xlt_c_open_session(SafeHandleDeviceContext xnd_xlt_context, byte password, ref uint p_already_open)
+        private static int dummy_xnd_xlt_c_open_session(SafeHandleDeviceContext xnd_xlt_context, byte[] password, ref uint p_already_open)
         {
             throw new XndXltException(-99);
         }

@@ -314,7 +314,7 @@ namespace IxleNex.XNodus
         public delegate int xnd_xlt_c_close_session(SafeHandleDeviceContext xnd_xlt_context);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
-        public delegate int xnd_xlt_c_open_session(SafeHandleDeviceContext xnd_xlt_context, byte password, ref uint p_already_open);
+        public delegate int xnd_xlt_c_open_session(SafeHandleDeviceContext xnd_xlt_context, byte[] password, ref uint p_already_open);
 
         /// <summary>
         /// Neither array carries a length, so both must already be the size the native routine

@@ -27,7 +27,7 @@ namespace IxleNex.XNodus {
 /// <see cref="NXldBase.CreateXNodusDeviceContext(IXNodusDeviceContextData,uint,uint)"/>
 /// </para>
 /// </summary>
-internal class XNodusDeviceContextImpl: IXNodusDeviceContext {
+internal class XNodusDeviceContextImpl: IXNodusDeviceContext, IXNodus, IXLight {
     
     /// <summary>
     /// Handler for native device context data in xnodus_xlt.
@@ -2365,6 +2365,24 @@ internal class XNodusDeviceContextImpl: IXNodusDeviceContext {
                     buffer [i * DLOG_ITEMS_PER_RECORD + DLOG_ADDITIONAL_INFO]);
         }
         return log_data_array;
+    }
+
+    public bool c_open_session (byte [] password) { 
+        DisposedTest();
+        if (password != null && password.Length != XLT_KEY_LEN) {
+            throw new XndXltException (XND_XLT_PARAM_ERROR);
+        }
+        uint already_open = 0;
+        int err = NativeCall.m_xnd_xlt_c_open_session.Invoke (m_XnodusDeviceContext, password, ref already_open);
+        return (err == XND_XLT_OK);
+    }
+
+    public void c_close_session () { 
+        DisposedTest();
+        int err = NativeCall.m_xnd_xlt_c_close_session.Invoke (m_XnodusDeviceContext);
+        if (err != XND_XLT_OK) {
+            throw new XndXltException (err);
+        }
     }
     
     // *****  Chip Mode Functions  ***** 

@@ -64,7 +64,7 @@ namespace IxleNex.XLight.Date
             /// <summary>
             /// All defined bits with the reserved bits left clear: bits 0-6, 8-14, 16-35 and 40-42.
             /// </summary>
-            public const ulong ALL = 0x70FFFFFF7F7FUL;
+            public const ulong ALL = 0x70FFFFF7F7FUL;
         }
     }
 }

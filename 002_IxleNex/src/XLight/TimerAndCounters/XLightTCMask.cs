@@ -65,7 +65,7 @@ namespace IxleNex.XLight.TimerAndCounters
             /// <summary>
             /// Same value as XLightDateMask.Lock.ALL, with no reserved bits set.
             /// </summary>
-            public const ulong ALL = 0x70FFFFFF7F7FUL;
+            public const ulong ALL = 0x70FFFFF7F7FUL;
         }
 
         /// <summary>
@@ -130,9 +130,9 @@ namespace IxleNex.XLight.TimerAndCounters
             public const ulong GET_INFO = 1UL << 48;
 
             /// <summary>
-            /// Lock.ALL plus bit 48 (GET_INFO): 0x70FFFFFF7F7F | 0x1000000000000.
+            /// Lock.ALL plus bit 48 (GET_INFO): 0x70FFFFF7F7F | 0x1000000000000.
             /// </summary>
-            public const ulong ALL = 0x170FFFFFF7F7FUL;
+            public const ulong ALL = 0x1070FFFFF7F7FUL;
         }
     }
 }
