@@ -68,7 +68,7 @@ namespace Security.Tests
 
 				DirectBitmap frame = new DirectBitmap(32, 16, false);
 				Assert.Equal(frame.Bits.Length, Call("FFMPEG_GetFrame24bitSize"));
-				Assert.Equal(12L, Call("FFMPEG_GotoFrame", 12L));
+				Assert.Equal(10L, Call("FFMPEG_GotoFrame", 10L));
 				AssertNear(Color.Blue, Pixel(frame));
 				// as the conversion loop reads: one seek, then frame after frame
 				Assert.Equal(9L, Call("FFMPEG_GotoFrame", 9L));
