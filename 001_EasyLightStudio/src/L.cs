@@ -25,7 +25,7 @@ namespace EasyLightStudio
 				CompletePath = "en.xml";
 			}
 
-			CompletePath = Path.Combine(Application.StartupPath, CompletePath);
+			CompletePath = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, CompletePath);
 
 			S = new Dictionary<string, string>();
 
