@@ -61,7 +61,7 @@ namespace Security.Tests
 		[Fact]
 		public void RemoteDeleteUserCommandSurvivesItsStruct()
 		{
-			REMOTE_DELETE_USER_CMD cmd = new REMOTE_DELETE_USER_CMD(new XND_USER_NAME("bob"), new byte[] { 1, 2, 3, 4, 5 }, 7);
+			REMOTE_DELETE_USER_CMD cmd = new REMOTE_DELETE_USER_CMD(new XND_USER_NAME(new byte[] { 98, 111, 98 }), new byte[] { 1, 2, 3, 4, 5 }, 7);
 			IN_REMOTE_DELETE_USER_CMD s = cmd.GetAsStruct();
 			REMOTE_DELETE_USER_CMD back = REMOTE_DELETE_USER_CMD.CreateFromStruct(ref s);
 			Assert.Equal(new byte[] { 1, 2, 3, 4 }, back.destination_serial_part);

@@ -29,7 +29,6 @@ namespace IxleNex.XNodus
         }
 
         public XND_IN_ADDR in_addr { get { return m_in_addr; } }
-        public ushort port { get { return m_port; } }
     }
 
     public class XND_NET_PARAM
@@ -96,18 +95,6 @@ namespace IxleNex.XNodus
             if (user_name == null || user_name.Length > DEFINES.XND_USER_NAME_LEN)
                 throw new XndXltException(XNodusError.INVALID_ARGUMENT);
             m_user_name = Utils.createByteArrayCopyFixedSize(user_name, DEFINES.XND_USER_NAME_LEN);
-        }
-
-        public XND_USER_NAME(string user_name)
-            : this(Utils.StringToByte(user_name, DEFINES.XND_USER_NAME_LEN))
-        {
-        }
-
-        public byte[] user_name { get { return Utils.createByteArrayCopy(m_user_name); } }
-
-        public override string ToString()
-        {
-            return Utils.GetPrintableStringFromArray(m_user_name);
         }
 
         /// <summary>
