@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using IxleNex.XLight;
 using IxleNex.XLight.Date;
@@ -66,7 +67,7 @@ namespace Security.Tests
 			REMOTE_DELETE_USER_CMD back = REMOTE_DELETE_USER_CMD.CreateFromStruct(ref s);
 			Assert.Equal(new byte[] { 1, 2, 3, 4 }, back.destination_serial_part);
 			Assert.Equal(7u, back.destination_counter);
-			Assert.Equal("bob", back.user_name.ToString());
+			Assert.Equal(new byte[] { 98, 111, 98, 0 }, back.user_name.m_user_name.Take(4));
 		}
 
 		[Fact]
