@@ -734,7 +734,7 @@ namespace EasyLightStudio
 			FileStream fs;
 			for(n=0; n<controllers; n++)
 			{
-				fileName = Path.ChangeExtension(m_Project.FileName, string.Format("{0}.pack", m_Project.ControllersMap[n].Name));
+				fileName = Path.ChangeExtension(m_Project.FileName, string.Format("{0}.pack", m_Project.ControllersMap.Values.ElementAt(n).Name));
 				fs = File.Open(fileName, FileMode.Create, FileAccess.Write);
 				fsstreamers.Add(fs);
 				bwriters.Add(new BinaryWriter(fs));
@@ -778,7 +778,7 @@ namespace EasyLightStudio
 
 					for(n=0; n<controllers; n++)
 					{
-						int address = m_Project.ControllersMap[n].Address;
+						int address = m_Project.ControllersMap.Values.ElementAt(n).Address;
 						BinaryWriter bw = (BinaryWriter)bwriters[n];
 						m_Project.SetFrameData(fdata, frameBitmap, address);
 						if(framecount == totalframes - 1)
@@ -837,7 +837,7 @@ namespace EasyLightStudio
 			FileStream fs;
 			for(n=0; n<controllers; n++)
 			{
-				fileName = Path.ChangeExtension(m_Project.FileName, string.Format("{0}.pack", m_Project.ControllersMap[n].Name));
+				fileName = Path.ChangeExtension(m_Project.FileName, string.Format("{0}.pack", m_Project.ControllersMap.Values.ElementAt(n).Name));
 				fs = File.Open(fileName, FileMode.Create, FileAccess.Write);
 				fsstreamers.Add(fs);
 				bwriters.Add(new BinaryWriter(fs));
@@ -846,7 +846,7 @@ namespace EasyLightStudio
 			Controller c;
 			for(n = 0; n < controllers; n++) 
 			{
-				c = m_Project.ControllersMap[n];
+				c = m_Project.ControllersMap.Values.ElementAt(n);
 				c.CalcDataSize();
 			}
 
@@ -888,7 +888,7 @@ namespace EasyLightStudio
 
 					for(n=0; n<controllers; n++)
 					{
-						int address = m_Project.ControllersMap[n].Address;
+						int address = m_Project.ControllersMap.Values.ElementAt(n).Address;
 						BinaryWriter bw = (BinaryWriter)bwriters[n];
 						m_Project.SetFrameData(fdata, frameBitmap, address);
 						fdata.gpio_status = animation.GPIO;
@@ -1009,7 +1009,7 @@ namespace EasyLightStudio
 			Controller c;
 			for(i=0; i<nfiles; i++)
 			{
-				c = m_Project.ControllersMap[i];
+				c = m_Project.ControllersMap.Values.ElementAt(i);
 				c.CalcDataSize();
 			}
 			int[] blocks = new int[nfiles];
@@ -1159,7 +1159,7 @@ namespace EasyLightStudio
 			Controller c;
 			for(i=0; i<count; i++)
 			{
-				c = m_Project.ControllersMap[i];
+				c = m_Project.ControllersMap.Values.ElementAt(i);
 				c.CalcDataSize();
 			}
 
@@ -1304,7 +1304,7 @@ namespace EasyLightStudio
 					progressold = progress;
 				}
 				buf = br.ReadBytes(512);
-				if(!Globals.Smart.SendData(buf)) break;
+				if(!Globals.Smart.SendData(buf)) { status = 1; break; }
 			}
 
 
@@ -1435,7 +1435,7 @@ namespace EasyLightStudio
 			ArrayList binreaders = new ArrayList();
 			for(i=0; i<nfiles; i++)
 			{
-				string fileName = Path.ChangeExtension(m_Project.FileName, string.Format("{0}.pack", m_Project.ControllersMap[i].Name));
+				string fileName = Path.ChangeExtension(m_Project.FileName, string.Format("{0}.pack", m_Project.ControllersMap.Values.ElementAt(i).Name));
 				if(! File.Exists(fileName))
 				{
 					MessageBox.Show(string.Format("File {0} non trovato", fileName), L.s("WORD_Error"));
@@ -1533,7 +1533,7 @@ namespace EasyLightStudio
 			ArrayList binreaders = new ArrayList();
 			for(i=0; i<nfiles; i++)
 			{
-				string fileName = Path.ChangeExtension(m_Project.FileName, string.Format("{0}.pack", m_Project.ControllersMap[i].Name));
+				string fileName = Path.ChangeExtension(m_Project.FileName, string.Format("{0}.pack", m_Project.ControllersMap.Values.ElementAt(i).Name));
 				if(! File.Exists(fileName))
 				{
 					MessageBox.Show(string.Format("File {0} non trovato", fileName), L.s("WORD_Error"));
