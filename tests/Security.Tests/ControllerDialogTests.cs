@@ -5,6 +5,10 @@ using System.Windows.Forms;
 using EasyLightStudio;
 using Xunit;
 
+// Test classes share Globals (preferences, language strings), which Globals.Init() rebuilds in each
+// class's constructor, so the classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Security.Tests
 {
 	public class ControllerDialogTests
