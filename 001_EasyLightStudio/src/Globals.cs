@@ -1,3 +1,4 @@
+using System.Configuration;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -53,6 +54,12 @@ namespace EasyLightStudio
 		public static void Init()
 		{
 			Preferences = new ApplicationPreferences();
+			// Mono's settings provider saves a setting still at its default as an empty value, so
+			// each one is set once to its own value.
+			foreach (SettingsProperty property in Preferences.Properties)
+			{
+				Preferences[property.Name] = Preferences[property.Name];
+			}
 			LanguageCode = (Preferences.LanguageCode == "it") ? "it" : "en";
 			L.Init_Languages_Strings();
 			HelpFile = Path.Combine(Application.StartupPath, "EasyLightStudio.chm");
