@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EasyLightStudio;
+using Xunit;
+
+namespace Security.Tests
+{
+	/// <summary>
+	/// Compiling and sending packs through the main window's handlers, to network controller
+	/// stand-ins (processes on 127.0.0.x) and to SMART devices (files of the SmartUSB stand-in).
+	/// </summary>
+	public class NetworkTests
+	{
+		public NetworkTests()
+		{
+			Globals.Init();
+			Globals.IsCommandLineFile = false;
+		}
+
+		/// <summary>
+		/// Runs a handler; message boxes are answered Yes and their texts returned, other modal
+		/// windows go to answer.
+		/// </summary>
+		private static List<string> Run(MainForm form, string handler, Action<Form> answer = null)
+		{
+			List<string> texts = new List<string>();
+			Timer timer = new Timer { Interval = 20 };
+			timer.Tick += (s, e) =>
+			{
+				Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.DialogResult == DialogResult.None);
+				if (modal == null) return;
+				FieldInfo text = modal.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+				if (text == null)
+				{
+					answer(modal);
+					return;
+				}
+				texts.Add((string)text.GetValue(modal));
+				modal.DialogResult = DialogResult.Yes;
+			};
+			timer.Start();
+			MainFormTests.Run(form, handler);
+			timer.Stop();
+			return texts;
+		}
+
+		private static MainForm Compiled(bool smart, params int[] addresses)
+		{
+			MainForm form = new MainForm();
+			Project project = form.m_Project;
+			project.CreateNew(4, 2, smart);
+			foreach (int a in addresses)
+			{
+				project.AddController(smart ? 5 : a % 2, a, Globals.RGB_ORDER_GRB);
+				project.AddLEDByAddress(a % 4, 1, a, 0, false);
+			}
+			Animation animation = new Animation(project) { Name = "a", Frame_Duration_us = 40000, N_Frames = 2, Duration_us = 80000 };
+			DirectBitmap frame = new DirectBitmap(4, 2, false);
+			frame.SetBackgroundColor(Color.FromArgb(10, 20, 30));
+			animation.SaveBitmap(0, frame);
+			frame.SetBackgroundColor(Color.FromArgb(40, 50, 60));
+			animation.SaveBitmap(1, frame);
+			project.Animations.Add(animation);
+			string dir = Path.Combine(Path.GetTempPath(), "els-net-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			project.FileName = Path.Combine(dir, "show.ELSP");
+			MainFormTests.Run(form, "MenuProjectCompile_Click");
+			return form;
+		}
+
+		private static TreeView Tree(MainForm form)
+		{
+			return (TreeView)form.Controls.Find("ControllerTreeView", true)[0];
+		}
+
+		private static void Select(MainForm form, int address)
+		{
+			TreeView tree = Tree(form);
+			tree.SelectedNode = tree.Nodes.Cast<TreeNode>().First(n => (int)n.Tag == address);
+		}
+
+		private static byte[] Pack(MainForm form, int address)
+		{
+			return File.ReadAllBytes(Path.ChangeExtension(form.m_Project.FileName, Controller.NameOf(address) + ".pack"));
+		}
+
+		[Fact]
+		public void PacksOfControllersAtTwoAndFiveReachTheirNetworkControllers()
+		{
+			MainForm form = Compiled(false, 2, 5);
+			Assert.Equal(2 * 11776, Pack(form, 2).Length);
+			Assert.NotEqual(Pack(form, 2), Pack(form, 5));
+
+			string dir = Path.GetDirectoryName(form.m_Project.FileName);
+			string standIn = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NetControllerStandIn.exe");
+			Dictionary<int, string> ips = new Dictionary<int, string> { { 2, "127.0.0.102" }, { 5, "127.0.0.105" } };
+			List<Process> controllers = new List<Process>();
+			try
+			{
+				foreach (KeyValuePair<int, string> ip in ips)
+				{
+					Process p = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" {1} \"{2}\"", standIn, ip.Value, dir)) { UseShellExecute = false, RedirectStandardOutput = true });
+					controllers.Add(p);
+					p.StandardOutput.ReadLine(); // listening
+					form.m_Project.NetworkControllers.Add(ip.Key, new NetController(ip.Key) { IP = ip.Value });
+					Tree(form).Nodes.Add(new TreeNode(Controller.NameOf(ip.Key)) { Tag = ip.Key });
+				}
+				Func<int, string> received = a => Path.Combine(dir, ips[a] + ".prog");
+
+				Select(form, 5);
+				Assert.Equal(L.s("PROG_OK"), Run(form, "MenuNetworkSendPack_Click").Last());
+				Assert.Equal(Pack(form, 5), File.ReadAllBytes(received(5)));
+				Assert.False(File.Exists(received(2)));
+
+				File.Delete(received(5));
+				Run(form, "MenuNetworkSendPacksAll_Click");
+				Assert.Equal(Pack(form, 2), File.ReadAllBytes(received(2)));
+				Assert.Equal(Pack(form, 5), File.ReadAllBytes(received(5)));
+			}
+			finally
+			{
+				controllers.ForEach(p => p.Kill());
+			}
+		}
+
+		[Fact]
+		public void ScanFindsControllerByItsHostName()
+		{
+			// Needs the hosts entry "127.0.0.2 SIGI-0001" (README).
+			MainForm form = new MainForm();
+			form.m_Project.AddController(0, 1, Globals.RGB_ORDER_RGB);
+			form.m_Project.NetworkControllers.Add(9, new NetController(9));
+			Run(form, "MenuNetworkScan_Click", f => f.CancelButton.PerformClick());
+			Assert.Equal("127.0.0.2", form.m_Project.NetworkControllers.Values.Single().IP);
+			Assert.Equal(("SIGI-0001", 1), (Tree(form).Nodes[0].Text, (int)Tree(form).Nodes[0].Tag));
+		}
+
+		[Fact]
+		public void SmartPackReachesTheDeviceAndAFailedBlockReportsKO()
+		{
+			MainForm form = Compiled(true, 3);
+			string devices = Path.GetDirectoryName(form.m_Project.FileName), device = Path.Combine(devices, "3");
+			Environment.SetEnvironmentVariable("EASYLIGHT_SMART_DIR", devices);
+			try
+			{
+				File.WriteAllBytes(device, new byte[0]);
+				Run(form, "MenuNetworkScan_Click");
+				Select(form, 3);
+				Assert.Equal(L.s("PROG_OK"), Run(form, "MenuNetworkSendPacksAll_Click").Last());
+				Assert.Equal(Pack(form, 3), File.ReadAllBytes(device));
+				Assert.Equal(16384, Pack(form, 3).Length);
+
+				File.WriteAllBytes(device, new byte[0]);
+				Assert.Equal(L.s("PROG_OK"), Run(form, "MenuNetworkSendPack_Click").Last());
+				Assert.Equal(Pack(form, 3), File.ReadAllBytes(device));
+
+				// Unplugged after the scan: SendData fails.
+				File.Delete(device);
+				Assert.Equal(L.s("PROG_KO"), Run(form, "MenuNetworkSendPack_Click").Last());
+
+				// Configure gives the device a new address; the tree is scanned again.
+				File.WriteAllBytes(device, new byte[0]);
+				Run(form, "MenuNetworkConfig_Click", f => { f.Controls.Find("TextBoxAddress", true)[0].Text = "7"; f.AcceptButton.PerformClick(); });
+				Assert.True(File.Exists(Path.Combine(devices, "7")));
+				Assert.Equal(new object[] { 7 }, Tree(form).Nodes.Cast<TreeNode>().Select(n => n.Tag));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("EASYLIGHT_SMART_DIR", null);
+			}
+		}
+	}
+}
