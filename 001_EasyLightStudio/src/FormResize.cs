@@ -29,6 +29,12 @@ namespace EasyLightStudio
 
 			NumericWidth.Value = m_Project.Width;
 			NumericHeight.Value = m_Project.Height;
+			// Mono drops the first edit of a NumericUpDown whose value never changed, so the
+			// offsets are moved off 0 and back.
+			NumericOffsetX.Value = 1;
+			NumericOffsetX.Value = 0;
+			NumericOffsetY.Value = 1;
+			NumericOffsetY.Value = 0;
 
 			Icon = Resource.logo;
 		}
@@ -175,6 +181,9 @@ namespace EasyLightStudio
 			AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			ClientSize = new Size(284, 170);
+			// Mono takes a title bar off ClientSize; growing to the controls keeps the buttons in view.
+			AutoSize = true;
+			Padding = new System.Windows.Forms.Padding(12);
 			ControlBox = false;
 			Controls.Add(label1);
 			Controls.Add(NumericWidth);
