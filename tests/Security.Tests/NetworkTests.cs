@@ -25,7 +25,7 @@ namespace Security.Tests
 
 		/// <summary>
 		/// Runs a handler; message boxes are answered Yes and their texts returned, other modal
-		/// windows go to answer.
+		/// windows go to answer at every tick until they close.
 		/// </summary>
 		private static List<string> Run(MainForm form, string handler, Action<Form> answer = null)
 		{
@@ -136,7 +136,8 @@ namespace Security.Tests
 			MainForm form = new MainForm();
 			form.m_Project.AddController(0, 1, Globals.RGB_ORDER_RGB);
 			form.m_Project.NetworkControllers.Add(9, new NetController(9));
-			Run(form, "MenuNetworkScan_Click", f => f.CancelButton.PerformClick());
+			// Closed once the scan, started when the dialog shows, has listed the controller.
+			Run(form, "MenuNetworkScan_Click", f => { if (((ListBox)f.Controls.Find("ListResults", true)[0]).Items.Count > 0) f.CancelButton.PerformClick(); });
 			Assert.Equal("127.0.0.2", form.m_Project.NetworkControllers.Values.Single().IP);
 			Assert.Equal(("SIGI-0001", 1), (Tree(form).Nodes[0].Text, (int)Tree(form).Nodes[0].Tag));
 		}
