@@ -9,8 +9,75 @@ namespace EasyLightStudio
     // C'est une bitmap convertisable en tableau de bytes. Il y a deux formats: Alpha (32 bits) (4* X) et non alpha (24 bits) (3*X)
     public class DirectBitmap : IDisposable
     {
-        public Bitmap Bitmap { get; private set; }
-        public Byte[] Bits { get; private set; }
+        // libgdiplus (Mono) does not keep a Bitmap over user memory in step with that memory: a
+        // 32bppArgb one is copied on its first draw and later changes of Bits never show, and a
+        // 24bppRgb one can neither be drawn nor drawn into. So on Mono, Bitmap hands out a new
+        // 32bppArgb wrapper at each read (alpha), or a 32bppRgb copy in its own memory (no alpha):
+        // Bits is copied into it when Bitmap is read and back from it when Bits is read (GetPixel
+        // does not). The methods here keep the copy in step when they write; bytes written into
+        // the Bits array by others hold until Bits is read again, so Bitmap is read before that.
+        private static readonly bool m_Mono = Type.GetType("Mono.Runtime") != null;
+        private Bitmap m_Bitmap;
+        private Byte[] m_Bits;
+        private Bitmap m_Copy;
+        private Byte[] m_CopyBits;
+        private GCHandle m_CopyHandle;
+
+        public Bitmap Bitmap
+        {
+            get
+            {
+                if (m_Mono && Alpha)
+                {
+                    m_Bitmap.Dispose();
+                    m_Bitmap = new Bitmap(Width, Height, Stride, PixelFormat.Format32bppArgb, BitsHandle.AddrOfPinnedObject());
+                }
+                else if (m_Mono)
+                {
+                    if (m_Copy == null)
+                    {
+                        m_CopyBits = new Byte[Width * 4 * Height];
+                        m_CopyHandle = GCHandle.Alloc(m_CopyBits, GCHandleType.Pinned);
+                        m_Copy = new Bitmap(Width, Height, Width * 4, PixelFormat.Format32bppRgb, m_CopyHandle.AddrOfPinnedObject());
+                    }
+                    SyncCopy(true);
+                    return m_Copy;
+                }
+                return m_Bitmap;
+            }
+            private set { m_Bitmap = value; }
+        }
+
+        public Byte[] Bits
+        {
+            get
+            {
+                SyncCopy(false);
+                return m_Bits;
+            }
+            private set { m_Bits = value; }
+        }
+
+        // Copies Bits into the 32bppRgb copy (toCopy) or back; nothing without a copy. The copy's
+        // fourth byte is set to 255: libgdiplus draws a 32bppRgb source with it as alpha.
+        private void SyncCopy(bool toCopy)
+        {
+            if (m_Copy == null) return;
+            for (int y = 0; y < Height; y++)
+            {
+                for (int x = 0; x < Width; x++)
+                {
+                    int i = y * Stride + 3 * x;
+                    int c = 4 * (y * Width + x);
+                    for (int k = 0; k < 3; k++)
+                    {
+                        if (toCopy) m_CopyBits[c + k] = m_Bits[i + k];
+                        else m_Bits[i + k] = m_CopyBits[c + k];
+                    }
+                    if (toCopy) m_CopyBits[c + 3] = 255;
+                }
+            }
+        }
         public bool Disposed { get; private set; }
         public int Height { get; private set; }
         public int Width { get; private set; }
@@ -45,13 +112,13 @@ namespace EasyLightStudio
         public void SetAlpha(int x, int y, Byte alpha)
         {
             if (!Alpha) return;
-            Bits[4 * x + y * Stride + 3] = alpha;
+            m_Bits[4 * x + y * Stride + 3] = alpha;
         }
 
         public Byte GetAlpha(int x, int y)
         {
             if (!Alpha) return 0;
-            return Bits[4*x + y*Stride + 3];
+            return m_Bits[4*x + y*Stride + 3];
         }
 
         public void SetPixel(int x, int y, Color colour)
@@ -61,17 +128,24 @@ namespace EasyLightStudio
             if (Alpha)
             {
                 int index = 4*x + y*Stride;
-                Bits[index++] = colour.B;
-                Bits[index++] = colour.G;
-                Bits[index++] = colour.R;
-                Bits[index] = colour.A;
+                m_Bits[index++] = colour.B;
+                m_Bits[index++] = colour.G;
+                m_Bits[index++] = colour.R;
+                m_Bits[index] = colour.A;
             }
             else
             {
                 int index = 3 * x + y*Stride;
-                Bits[index++] = colour.B;
-                Bits[index++] = colour.G;
-                Bits[index] = colour.R;
+                m_Bits[index++] = colour.B;
+                m_Bits[index++] = colour.G;
+                m_Bits[index] = colour.R;
+                if (m_Copy != null)
+                {
+                    index = 4 * (y * Width + x);
+                    m_CopyBits[index++] = colour.B;
+                    m_CopyBits[index++] = colour.G;
+                    m_CopyBits[index] = colour.R;
+                }
             }
         }
 
@@ -83,18 +157,18 @@ namespace EasyLightStudio
             if (Alpha)
             {
                 int index = 4 * x + y * Stride;
-                Byte B = Bits[index++];
-                Byte G = Bits[index++];
-                Byte R = Bits[index++];
-                Byte A = Bits[index];
+                Byte B = m_Bits[index++];
+                Byte G = m_Bits[index++];
+                Byte R = m_Bits[index++];
+                Byte A = m_Bits[index];
                 return Color.FromArgb(A, R, G, B);
             }
             else
             {
                 int index = 3 * x + y * Stride;
-                Byte B = Bits[index++];
-                Byte G = Bits[index++];
-                Byte R = Bits[index];
+                Byte B = m_Bits[index++];
+                Byte G = m_Bits[index++];
+                Byte R = m_Bits[index];
                 return Color.FromArgb(R, G, B);
             }
         }
@@ -177,8 +251,13 @@ namespace EasyLightStudio
             if (Disposed) return;
             if (disposing)
             {
-                Bitmap.Dispose();
+                m_Bitmap.Dispose();
                 BitsHandle.Free();
+                if (m_Copy != null)
+                {
+                    m_Copy.Dispose();
+                    m_CopyHandle.Free();
+                }
             }
             Disposed = true;
         }
@@ -193,8 +272,9 @@ namespace EasyLightStudio
             int byteslength = Bits.Length;;
             for (int i = 0 ; i < byteslength; i++)
             {
-                Bits[i] = 0;
+                m_Bits[i] = 0;
             }
+            SyncCopy(true);
         }
         
         public void SetBackgroundColor(Color colour)
@@ -209,10 +289,10 @@ namespace EasyLightStudio
                     for (x = 0; x < Width; x++)
                     {
                          index = 4*x + y*Stride;
-                          Bits[index++] = colour.B;
-                          Bits[index++] = colour.G;
-                          Bits[index++] = colour.R;
-                          Bits[index] = colour.A;
+                          m_Bits[index++] = colour.B;
+                          m_Bits[index++] = colour.G;
+                          m_Bits[index++] = colour.R;
+                          m_Bits[index] = colour.A;
                     }
                 }
             }
@@ -225,12 +305,12 @@ namespace EasyLightStudio
                     for (x = 0; x < Width; x++)
                     {
                         index = 3 * x + y*Stride;
-                         Bits[index++] = colour.B;
-                        Bits[index++] = colour.G;
-                         Bits[index] = colour.R;
+                         m_Bits[index++] = colour.B;
+                        m_Bits[index++] = colour.G;
+                         m_Bits[index] = colour.R;
                     }
                 }
-                
+                SyncCopy(true);
             }
         }
 
@@ -245,9 +325,9 @@ namespace EasyLightStudio
             int byteslength = Bits.Length;;
             for (int i = 0 ; i < byteslength; i+=4)
             {
-                Bits[i] = 0;
-                Bits[i+1] = 0;
-                Bits[i+2] = 0;
+                m_Bits[i] = 0;
+                m_Bits[i+1] = 0;
+                m_Bits[i+2] = 0;
                 // let alpha intact
             }
         }
@@ -309,16 +389,18 @@ namespace EasyLightStudio
                     // debut de la ligne
                     src_index = src.Stride * (src_y_top+ y) + src_step*(src_x_left+x);
                     dst_index = Stride * (top + y) + dst_step*(left+x);
-                    Bits[dst_index] = src.Bits[src_index];
-                    Bits[dst_index+1] = src.Bits[src_index+1];
-                    Bits[dst_index+2] = src.Bits[src_index+2];
-                    Bits[dst_index+3] = src.Bits[src_index+3];
+                    m_Bits[dst_index] = src.m_Bits[src_index];
+                    m_Bits[dst_index+1] = src.m_Bits[src_index+1];
+                    m_Bits[dst_index+2] = src.m_Bits[src_index+2];
+                    m_Bits[dst_index+3] = src.m_Bits[src_index+3];
                 }
             }
         }
         
         public void CopyImageNoAlpha(DirectBitmap src, int off_x, int off_y)
         {
+            SyncCopy(false);
+            src.SyncCopy(false);
             int src_step = src.Alpha ? 4 : 3;
             int dst_step = Alpha ? 4 : 3;
 
@@ -371,12 +453,13 @@ namespace EasyLightStudio
                     // debut de la ligne
                     src_index = src.Stride * (src_y_top+ y) + src_step*(src_x_left+x);
                     dst_index = Stride * (top + y) + dst_step*(left+x);
-                    Bits[dst_index] = src.Bits[src_index];
-                    Bits[dst_index+1] = src.Bits[src_index+1];
-                    Bits[dst_index+2] = src.Bits[src_index+2];
+                    m_Bits[dst_index] = src.m_Bits[src_index];
+                    m_Bits[dst_index+1] = src.m_Bits[src_index+1];
+                    m_Bits[dst_index+2] = src.m_Bits[src_index+2];
                     // dst's 4th channel (if alpha) is left untouched
                 }
             }
+            SyncCopy(true);
         }
 
         // clonage de l'image
@@ -388,7 +471,7 @@ namespace EasyLightStudio
             int b;
             for(b = 0; b < byteslength; b++)
             {
-                dest.Bits[b] = Bits[b];
+                dest.m_Bits[b] = m_Bits[b];
             }
             return dest;
         }
