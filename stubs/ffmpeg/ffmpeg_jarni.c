@@ -138,7 +138,8 @@ int Open(const char *filename)
 	if (g_width < 1 || g_height < 1)
 		goto fail;
 	g_stride = 4 * ((g_width * 3 + 3) / 4);
-	g_bgr = calloc((size_t)g_stride * g_height, 1);
+	/* swscale may write up to 64 bytes past the last row with its vector code. */
+	g_bgr = calloc((size_t)g_stride * g_height + 64, 1);
 	if (g_bgr == NULL)
 		goto fail;
 	if (av_seek_frame(g_fmt, g_stream, g_index[0].pts, AVSEEK_FLAG_BACKWARD) < 0)
