@@ -535,6 +535,9 @@ namespace EasyLightStudio
 		private void RefreshAnimList()
 		{
 			int count = m_Project.Animations.Count;
+			// Mono's tree may select a node while it is refilled, and AfterSelect then changes
+			// i_Animation: the animation to select is taken first.
+			int selected = m_Project.i_Animation;
 			AnimTreeView.Nodes.Clear();
 			for(int i=0;i<count;i++)
 			{
@@ -556,7 +559,7 @@ namespace EasyLightStudio
 					sn.Tag = j;
 					tn.Nodes.Add(sn);
 				}
-				if(m_Project.i_Animation == i) AnimTreeView.SelectedNode = tn;
+				if(selected == i) AnimTreeView.SelectedNode = tn;
 			}
 			RefreshAnimContextMenu();
 		}

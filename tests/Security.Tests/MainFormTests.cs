@@ -161,6 +161,10 @@ namespace Security.Tests
 			project.Animations.Add(Solid(project, "a", Color.Red, 1, 40000));
 			project.Animations.Add(Solid(project, "b", Color.Blue, 2, 40000));
 			project.i_Animation = 1;
+			// Shown with the animation list focused, as a user has it: the list is refilled after
+			// each command and must select the animation the command left current.
+			form.Show();
+			form.Controls.Find("AnimTreeView", true)[0].Focus();
 			Func<string> names = () => string.Join(",", project.Animations.Cast<Animation>().Select(a => a.Name));
 
 			OnNextModal(Yes);
