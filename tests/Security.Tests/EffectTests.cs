@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using EasyLightStudio;
@@ -17,9 +16,6 @@ namespace Security.Tests
 	// ProjectDialogTests.
 	public class EffectTests
 	{
-		[DllImport("libdl.so.2")]
-		static extern IntPtr dlopen(string file, int mode);
-
 		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
 		public EffectTests()
@@ -192,7 +188,6 @@ namespace Security.Tests
 			Assert.Equal(Color.Black.ToArgb(), Pixel(project, 0, 0, 4, 1).ToArgb());
 
 			// 3 red then 3 blue frames of 16x8, shrunk to the 4x2 project.
-			dlopen(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libFFMPEG_Jarni.so"), 2);
 			string clip = Path.ChangeExtension(picture, ".mp4");
 			ProcessStartInfo psi = new ProcessStartInfo("ffmpeg", "-v error -y -f lavfi -i color=c=red:s=16x8:r=10:d=0.3 "
 				+ "-f lavfi -i color=c=blue:s=16x8:r=10:d=0.3 -filter_complex [0][1]concat=n=2:v=1 -c:v mpeg4 -q:v 2 " + clip);

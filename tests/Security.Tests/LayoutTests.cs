@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using EasyLightStudio;
 using Xunit;
@@ -11,15 +10,9 @@ namespace Security.Tests
 {
 	public class LayoutTests
 	{
-		[DllImport("libdl.so.2")]
-		static extern IntPtr dlopen(string file, int mode);
-
 		public LayoutTests()
 		{
 			Globals.Init();
-			// As in VideoTests: the shadow-copied program does not find the video library beside
-			// it, so it is loaded by path here for FormEffectsVideo.
-			dlopen(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libFFMPEG_Jarni.so"), 2);
 		}
 
 		/// <summary>

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using EasyLightStudio;
 using Xunit;
 
@@ -13,16 +12,6 @@ namespace Security.Tests
 	// own DllImport declarations.
 	public class VideoTests
 	{
-		[DllImport("libdl.so.2")]
-		static extern IntPtr dlopen(string file, int mode);
-
-		public VideoTests()
-		{
-			// xunit runs a shadow copy of the program, away from the .so the build put beside it;
-			// loaded here by path, the library is then found by its soname.
-			dlopen(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libFFMPEG_Jarni.so"), 2);
-		}
-
 		static object Call(string name, params object[] args)
 		{
 			return typeof(FormEffectsVideo).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
