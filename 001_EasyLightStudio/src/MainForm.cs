@@ -538,7 +538,11 @@ namespace EasyLightStudio
 			// Mono's tree may select a node while it is refilled, and AfterSelect then changes
 			// i_Animation: the animation to select is taken first.
 			int selected = m_Project.i_Animation;
+			// As it removes the selected node, Mono's tree selects another node of the old list,
+			// whose animation may be gone: the list is cleared without AfterSelect.
+			AnimTreeView.AfterSelect -= AnimTreeView_AfterSelect;
 			AnimTreeView.Nodes.Clear();
+			AnimTreeView.AfterSelect += AnimTreeView_AfterSelect;
 			for(int i=0;i<count;i++)
 			{
 				Animation an= (Animation)m_Project.Animations[i];

@@ -186,10 +186,18 @@ namespace Security.Tests
 			Run(form, "AnimMenuMoveDown_Click");
 			Assert.Equal(("b,a,copy", 2), (names(), project.i_Animation));
 
+			// Removing one that is not the last, and a new project in place of animations: Mono's
+			// tree selects nodes of the old list while it is cleared.
+			TreeView tree = form.Controls.Find("AnimTreeView", true).Cast<TreeView>().Single();
+			tree.SelectedNode = tree.Nodes[1];
 			OnNextModal(Yes);
 			Run(form, "AnimMenuRemove_Click");
-			Assert.Equal(("b,a", 1), (names(), project.i_Animation));
-			Assert.Equal(2, form.Controls.Find("AnimTreeView", true).Cast<TreeView>().Single().Nodes.Count);
+			Assert.Equal(("b,copy", 1), (names(), project.i_Animation));
+			Assert.Equal(2, tree.Nodes.Count);
+
+			OnNextModal(f => { f.DialogResult = DialogResult.No; OnNextModal(Ok); });
+			Run(form, "MenuFileNew_Click");
+			Assert.Equal((0, 0), (project.Animations.Count, tree.Nodes.Count));
 		}
 	}
 }
