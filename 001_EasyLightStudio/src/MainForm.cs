@@ -1626,7 +1626,9 @@ namespace EasyLightStudio
 			int add2 = (int) tn2.Tag;
 			NetController net = m_Project.NetworkControllers[add2];
 			string url = "http://" + net.IP;
-			System.Diagnostics.Process.Start(url);
+			// Mono's Process.Start hands no URL to the desktop's opener; xdg-open takes it.
+			if(Type.GetType("Mono.Runtime") != null) System.Diagnostics.Process.Start("xdg-open", url);
+			else System.Diagnostics.Process.Start(url);
 		}		
 
 		private void MenuNetworkScan_Click(object sender, System.EventArgs e)

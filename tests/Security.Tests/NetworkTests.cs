@@ -143,6 +143,33 @@ namespace Security.Tests
 		}
 
 		[Fact]
+		public void ConfigureOpensTheControllersPageInTheBrowser()
+		{
+			// xdg-open (xdg-utils) hands the URL to the program that BROWSER names.
+			string dir = Path.Combine(Path.GetTempPath(), "els-browser-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			string browser = Path.Combine(dir, "browser"), opened = Path.Combine(dir, "url");
+			File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" > \"" + opened + "\"\n");
+			Process.Start("chmod", "+x \"" + browser + "\"").WaitForExit();
+			Environment.SetEnvironmentVariable("BROWSER", browser);
+			try
+			{
+				MainForm form = new MainForm();
+				form.m_Project.NetworkControllers.Add(1, new NetController(1) { IP = "127.0.0.2" });
+				Tree(form).Nodes.Add(new TreeNode(Controller.NameOf(1)) { Tag = 1 });
+				Select(form, 1);
+				Run(form, "MenuNetworkConfig_Click");
+				for (int i = 0; i < 100 && !File.Exists(opened); i++)
+					System.Threading.Thread.Sleep(50);
+				Assert.Equal("http://127.0.0.2", File.ReadAllText(opened).Trim());
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("BROWSER", null);
+			}
+		}
+
+		[Fact]
 		public void SmartPackReachesTheDeviceAndAFailedBlockReportsKO()
 		{
 			MainForm form = Compiled(true, 3);
