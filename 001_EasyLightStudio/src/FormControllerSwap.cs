@@ -90,6 +90,9 @@ namespace EasyLightStudio
 			AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			ClientSize = new Size(284, 217);
+			// Mono takes a title bar off ClientSize; growing to the controls keeps the buttons in view.
+			AutoSize = true;
+			Padding = new System.Windows.Forms.Padding(12);
 			ControlBox = false;
 			Controls.Add(label1);
 			Controls.Add(ListBoxControllers);

@@ -70,10 +70,10 @@ namespace EasyLightStudio
 
         public void InitComboDirection()
         {
-            this.ComboBoxDirection.Items.Add(L.s("->"));
-            this.ComboBoxDirection.Items.Add(L.s("<-"));
             this.ComboBoxDirection.Items.Add(L.s("UP"));
             this.ComboBoxDirection.Items.Add(L.s("DOWN"));
+            this.ComboBoxDirection.Items.Add(L.s("->"));
+            this.ComboBoxDirection.Items.Add(L.s("<-"));
             this.ComboBoxDirection.SelectedIndex = 0;
         }
 

@@ -125,7 +125,8 @@ namespace Security.Tests
 		[Fact]
 		public void TextColourChangeAndRainbowDrawTheirFrames()
 		{
-			Project project = NewProject(16, 16);
+			// 40x32 leaves a background corner beside a 20-point W in any font.
+			Project project = NewProject(40, 32);
 			FormEffectsText text = new FormEffectsText(project, 0);
 			((TextBox)Get(text, "TextBoxText")).Text = "W";
 			Set(text, "m_NFrames", 2);
@@ -136,7 +137,7 @@ namespace Security.Tests
 				for (int y = 0; y < 16; y++)
 					lit |= Pixel(project, 0, 1, x, y).R > 200;
 			Assert.True(lit);
-			Assert.Equal(Color.Blue.ToArgb(), Pixel(project, 0, 1, 15, 15).ToArgb());
+			Assert.Equal(Color.Blue.ToArgb(), Pixel(project, 0, 1, 39, 31).ToArgb());
 
 			// A 600 ms cycle of 100 ms frames moves 256 steps of the 1536-colour wheel per frame.
 			project = NewProject(2, 3);
@@ -147,8 +148,9 @@ namespace Security.Tests
 			Assert.Equal(new[] { Color.Red.ToArgb(), Color.Yellow.ToArgb(), Color.Lime.ToArgb() },
 				new[] { Pixel(project, 0, 0, 1, 2).ToArgb(), Pixel(project, 0, 1, 1, 2).ToArgb(), Pixel(project, 0, 2, 1, 2).ToArgb() });
 
-			// Rows step 256 colours each, and move on one row per frame.
+			// The first direction, UP: rows step 256 colours each, and move up one row per frame.
 			FormEffectsRainbow rainbow = new FormEffectsRainbow(project, 1);
+			Assert.Equal(L.s("UP"), ((ComboBox)Get(rainbow, "ComboBoxDirection")).Text);
 			Set(rainbow, "m_NFrames", 2);
 			Set(rainbow, "m_CycleLength", 6);
 			Set(rainbow, "m_CycleDuration_ms", 600);
