@@ -535,9 +535,6 @@ namespace EasyLightStudio
 		private void RefreshAnimList()
 		{
 			int count = m_Project.Animations.Count;
-			// Mono's tree may select a node while it is refilled, and AfterSelect then changes
-			// i_Animation: the animation to select is taken first.
-			int selected = m_Project.i_Animation;
 			// As it removes the selected node, Mono's tree selects another node of the old list,
 			// whose animation may be gone: the list is cleared without AfterSelect.
 			AnimTreeView.AfterSelect -= AnimTreeView_AfterSelect;
@@ -563,7 +560,7 @@ namespace EasyLightStudio
 					sn.Tag = j;
 					tn.Nodes.Add(sn);
 				}
-				if(selected == i) AnimTreeView.SelectedNode = tn;
+				if(m_Project.i_Animation == i) AnimTreeView.SelectedNode = tn;
 			}
 			RefreshAnimContextMenu();
 		}
