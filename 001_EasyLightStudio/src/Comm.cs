@@ -307,6 +307,8 @@ namespace EasyLightStudio
             int progress = 0;
             int progress_previous = 0;
 
+            try
+            {
             if (Connect(tcpClient, ip, controller_name) == 0)
             {
                 // The header tells the controller the video frame count, the video frame length
@@ -413,10 +415,13 @@ namespace EasyLightStudio
                 error_name = "no connection for prog command";
                 iReturnCode = 1;
             }
+            }
+            finally
+            {
+                Close(tcpClient);
 
-            Close(tcpClient);
-
-            ProgressDialog.Close();
+                ProgressDialog.Close();
+            }
 
             return (iReturnCode);
         }
