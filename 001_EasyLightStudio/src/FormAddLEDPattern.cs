@@ -82,7 +82,7 @@ namespace EasyLightStudio
 
 				IntPtr l = m.LParam;
 				lparam = l.ToInt32();
-				wparam = m.WParam.ToInt32();
+				wparam = unchecked((int)m.WParam.ToInt64());
 
 				// The low word of lParam is x and the high word is y; the high word of wParam is
 				// the wheel delta. For example, lParam 13107300 gives x 100 and y 200.
