@@ -97,6 +97,7 @@ namespace EasyLightStudio
             m_BackgroundScanWorker.WorkerSupportsCancellation = true;
             m_BackgroundScanWorker.DoWork += new DoWorkEventHandler(BackgroundScanWorker_AddFrames);
             m_BackgroundScanWorker.ProgressChanged += new ProgressChangedEventHandler(BackgroundScanWorker_AddFramesProgress);
+            m_BackgroundScanWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(BackgroundScanWorker_AddFramesCompleted);
             // start the asynchronous operation
             m_BackgroundScanWorker.RunWorkerAsync();
         }
@@ -167,6 +168,20 @@ namespace EasyLightStudio
                 percentage = ProgressBar.Maximum;
             ProgressBar.Value = percentage;
             Text = String.Format(L.s("FORM_ANIM_EXP_MSG_PRGRS"), e.ProgressPercentage, m_Animation.N_Frames);
+        }
+
+        private void BackgroundScanWorker_AddFramesCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null)
+            {
+                m_BackgroundScanWorker.DoWork -= new DoWorkEventHandler(BackgroundScanWorker_AddFrames);
+                m_BackgroundScanWorker.ProgressChanged -= new ProgressChangedEventHandler(BackgroundScanWorker_AddFramesProgress);
+                m_BackgroundScanWorker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(BackgroundScanWorker_AddFramesCompleted);
+                MessageBox.Show(e.Error.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ButtonBrowse.Enabled = true;
+                ButtonOK.Enabled = true;
+                ButtonCancel.Enabled = true;
+            }
         }
 
         private void ButtonBrowse_Click(object sender, EventArgs e)
