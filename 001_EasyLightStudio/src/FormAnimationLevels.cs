@@ -500,6 +500,7 @@ namespace EasyLightStudio
 			// it runs.
 			this.BrightTrackBar.Enabled = false;
 			this.ContrastTrackBar.Enabled = false;
+			this.FrameTrackBar.Enabled = false;
 			this.ButtonOK.Enabled = false;
 			this.ProgressBar.Minimum = 0;
 			this.ProgressBar.Maximum = this.m_NFrames;
@@ -691,6 +692,7 @@ namespace EasyLightStudio
 			componentResourceManager.ApplyResources(this, "$this");
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			base.CancelButton = this.ButtonCancel;
+			this.ButtonCancel.DialogResult = System.Windows.Forms.DialogResult.None;
 			base.ControlBox = false;
 			base.Controls.Add(this.label2);
 			base.Controls.Add(this.label1);
