@@ -127,7 +127,7 @@ namespace EasyLightStudio
 
 				ip = m.LParam;
 				delta  = ip.ToInt32();
-				fkeys = m.WParam.ToInt32();
+				fkeys = unchecked((int)m.WParam.ToInt64());
 				cx = delta % 65536;
 				cy = delta >> 16;
 				delta = fkeys >> 16;
