@@ -242,6 +242,7 @@ namespace EasyLightStudio
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.ButtonCancel;
+            this.ButtonCancel.DialogResult = System.Windows.Forms.DialogResult.None;
             this.ControlBox = false;
             this.Controls.Add(this.BitmapTrackBar);
             this.Controls.Add(this.ProgressBar);
@@ -396,6 +397,8 @@ namespace EasyLightStudio
             // Every call builds a new scaled bitmap at the requested size from the current
             // original. The preview, the size edits, the track bar and the worker all go through
             // here, so every frame gets the same scaling.
+            if (m_FileFrameBitmap != null)
+                m_FileFrameBitmap.Dispose();
             m_FileFrameBitmap = new DirectBitmap(width, height, false);
             m_gr = System.Drawing.Graphics.FromImage(m_FileFrameBitmap.Bitmap);
             // With Half, GDI+ treats pixel centers as lying at +0.5, so the scaled image fills the
@@ -403,6 +406,7 @@ namespace EasyLightStudio
             m_gr.PixelOffsetMode = PixelOffsetMode.Half;
             m_gr.DrawImage(m_FileFrameBitmapOriginal, 0, 0, width, height);
             m_gr.PixelOffsetMode = PixelOffsetMode.Default;
+            m_gr.Dispose();
 
         }
 
@@ -617,6 +621,8 @@ namespace EasyLightStudio
         private void PictureBox_DoubleClick(object sender, System.EventArgs e)
         {
             // Resets the offset, zoom and view position. The chosen width and height are kept.
+            if (m_BackgroundScanWorker.IsBusy)
+                return;
             m_BitmapOffset.X = 0;
             m_BitmapOffset.Y = 0;
             m_FrameBitmap.SetBlackNoAlpha();
@@ -640,7 +646,7 @@ namespace EasyLightStudio
 
             // The drag works in project pixels, so the picture moves in whole project pixels. The
             // start point moves with every step, so each delta is counted once.
-            if (m_IsDragging)
+            if (m_IsDragging && !m_BackgroundScanWorker.IsBusy)
             {
                 //get the latest (zoomed) position
                 Point currentPos = GetProjectCoordByMouse(e);
@@ -846,6 +852,7 @@ namespace EasyLightStudio
                 { }
                 // Each file is reloaded and rescaled with the size and offset the user last
                 // applied, so every frame matches the preview.
+                m_FileFrameBitmapOriginal.Dispose();
                 m_FileFrameBitmapOriginal = new Bitmap(m_ofd.FileNames[i]);
                 RefreshFileFrameBitmapWithZoom(m_FileBitmapWidth, m_FileBitmapHeight);
                 DirectBitmap oDirectBitmap = new DirectBitmap(m_FrameBitmap.Width, m_FrameBitmap.Height, false);
@@ -1142,6 +1149,8 @@ namespace EasyLightStudio
         private void FormEffectsBitmap_Resize(object sender, System.EventArgs e)
         {
             // Only the frame is redrawn. The zoom and view position are kept.
+            if (m_BackgroundScanWorker.IsBusy)
+                return;
             m_FrameBitmap.SetBlackNoAlpha();
             m_FrameBitmap.CopyImageNoAlpha(m_FileFrameBitmap, m_BitmapOffset.X, m_BitmapOffset.Y);
             m_PictureBox.Invalidate();
