@@ -135,6 +135,7 @@ namespace EasyLightStudio
             this.AcceptButton = this.ButtonOK;
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.ButtonCancel;
+            this.ButtonCancel.DialogResult = System.Windows.Forms.DialogResult.None;
             this.ControlBox = false;
             this.Controls.Add(this.label5);
             this.Controls.Add(this.PictureBoxBackgroundColor);
