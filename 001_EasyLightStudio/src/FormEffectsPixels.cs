@@ -273,6 +273,12 @@ namespace EasyLightStudio
 
         private void DrawPixelByMouse(MouseEventArgs e)
         {
+            if ((e.Button == System.Windows.Forms.MouseButtons.Left || e.Button == System.Windows.Forms.MouseButtons.Right)
+                && !m_ProjectViewRect.Contains(e.Location))
+            {
+                return;
+            }
+
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 Point pos = GetProjectCoordByMouse(e);

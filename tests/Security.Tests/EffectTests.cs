@@ -242,9 +242,10 @@ namespace Security.Tests
 			}
 			Assert.Equal(1, white);
 
-			// A left click at (15, 5) with zoom 10 paints project pixel (1, 0).
+			// A left click at (15, 5) with zoom 10, on the view at (0, 0), paints project pixel (1, 0).
 			FormEffectsPixels pixels = new FormEffectsPixels(project, 0);
 			Set(pixels, "m_ZoomFactor", 10.0);
+			Set(pixels, "m_ProjectViewRect", new Rectangle(0, 0, 30, 10));
 			Call(pixels, "DrawPixelByMouse", new MouseEventArgs(MouseButtons.Left, 1, 15, 5, 0));
 			Call(pixels, "ButtonOK_Click", null, EventArgs.Empty);
 			Assert.Equal(new[] { Color.Black.ToArgb(), Color.Red.ToArgb() }, new[] { Pixel(project, 0, 0, 0, 0).ToArgb(), Pixel(project, 0, 0, 1, 0).ToArgb() });
