@@ -29,6 +29,7 @@ namespace EasyLightStudio
         private DirectBitmap m_FrameBitmap;   //img inside this project
         private DirectBitmap m_TextBitmap;
         Graphics m_gr;
+        private readonly object m_RenderLock = new object();
 
         private Font m_TextFont;
         private StringFormat m_TextFormat;
@@ -208,6 +209,8 @@ namespace EasyLightStudio
             {
                 m_PictureBox.Cursor = Cursors.Default;
                 m_IsPanning = false;
+                if (e.Button == MouseButtons.Right)
+                    m_IsDraggingR = false;
                 return;
             }
 
@@ -376,6 +379,8 @@ namespace EasyLightStudio
 
         void RefreshText()
         {
+            lock (m_RenderLock)
+            {
             m_TextBitmap.SetBlack();
             // The background colour fills the whole bitmap, so every saved frame carries it.
             m_gr.FillRectangle(new SolidBrush(m_BackGroundColor), new Rectangle(0, 0, m_TextBitmap.Width, m_TextBitmap.Height));
@@ -389,14 +394,18 @@ namespace EasyLightStudio
             unitPoint.Y = (float)(m_TextStartPos.Y + ((m_CurrentFrame * (m_TextEndPos.Y - m_TextStartPos.Y)) / (m_NFrames - 1)));
 
             m_gr.DrawString(TextBoxText.Text, m_TextFont, new SolidBrush(m_TextColor), unitPoint, m_TextFormat);
+            }
         }
 
         private void PictureBox_Paint(object sender, PaintEventArgs e)
         {
             // Every repaint redraws the text for m_CurrentFrame and copies it into the frame
             // bitmap before scaling.
-            RefreshText();
-            m_FrameBitmap.CopyImageNoAlpha(m_TextBitmap, 0, 0);
+            lock (m_RenderLock)
+            {
+                RefreshText();
+                m_FrameBitmap.CopyImageNoAlpha(m_TextBitmap, 0, 0);
+            }
 
             // Nearest neighbour shows each project pixel as a solid block.
             e.Graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
@@ -656,9 +665,12 @@ namespace EasyLightStudio
 
                 // RefreshText reads m_CurrentFrame, so it must be set before each frame is drawn
                 // and saved.
-                m_CurrentFrame = f;
-                RefreshText();
-                a.SaveBitmap(f,m_TextBitmap);
+                lock (m_RenderLock)
+                {
+                    m_CurrentFrame = f;
+                    RefreshText();
+                    a.SaveBitmap(f,m_TextBitmap);
+                }
 
                 // The progress value carries the frame index, not a percentage.
                 m_BackgroundScanWorker.ReportProgress(f);
@@ -1004,6 +1016,7 @@ namespace EasyLightStudio
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.ButtonCancel;
+            this.ButtonCancel.DialogResult = System.Windows.Forms.DialogResult.None;
             this.ControlBox = false;
             this.Controls.Add(this.label12);
             this.Controls.Add(this.label11);
