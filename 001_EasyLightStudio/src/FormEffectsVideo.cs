@@ -45,7 +45,7 @@ namespace EasyLightStudio
 		/// <summary>
 		/// While true, the background conversion loop waits before reading the next frame.
 		/// </summary>
-		private bool m_AddPause;
+		private volatile bool m_AddPause;
 
 		private Rectangle m_ProjectViewRect;
 		private bool m_IsPanning;
@@ -296,6 +296,8 @@ namespace EasyLightStudio
 		/// </summary>
 		private void m_PictureBox_DoubleClick(object sender, EventArgs e)
 		{
+			if (m_BackgroundScanWorker.IsBusy)
+				return;
 			m_BitmapOffset.X = 0;
 			m_BitmapOffset.Y = 0;
 			TextBoxOffsetX.Text = "0";
@@ -373,7 +375,7 @@ namespace EasyLightStudio
 			}
 			if (e.Button == MouseButtons.Left)
 			{
-				if (!m_IsDragging)
+				if (!m_IsDragging && !m_BackgroundScanWorker.IsBusy)
 				{
 					m_IsDragging = true;
 					m_DragMouseStartPos = GetProjectCoordByMouse(e);
@@ -503,6 +505,9 @@ namespace EasyLightStudio
 			ButtonGoNext.Enabled = false;
 			ButtonSelectionStart.Enabled = false;
 			ButtonSelectionEnd.Enabled = false;
+			m_TrackBar.Enabled = false;
+			TextBoxOffsetX.Enabled = false;
+			TextBoxOffsetY.Enabled = false;
 			// The worker converts frames from the start frame up to, but not including, the end
 			// frame. For example, start 10 and end 20 give 10 frames, indices 10 to 19.
 			m_nFramesToAdd = m_SelectionFrameEnd - m_SelectionFrameStart;
@@ -556,11 +561,12 @@ namespace EasyLightStudio
 			int i = 0;
 			while (i < nFrames)
 			{
-				// Spins while the cancel confirmation is open, because ButtonCancel_Click sets
+				// Waits while the cancel confirmation is open, because ButtonCancel_Click sets
 				// m_AddPause before asking. No frame is read or saved until the user answers.
 				while (m_AddPause)
 				{
-				} // busy wait
+					System.Threading.Thread.Sleep(1);
+				} // sleeping wait
 
 				// exec 1 frame
 				FFMPEG_GetFrame24bit(m_FileFrameBitmapOriginal.Bits);
