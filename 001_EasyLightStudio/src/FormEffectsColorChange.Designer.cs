@@ -117,6 +117,7 @@ namespace EasyLightStudio
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.ButtonCancel;
+            this.ButtonCancel.DialogResult = System.Windows.Forms.DialogResult.None;
             this.ControlBox = false;
             this.Controls.Add(this.TextBoxCycleDuration);
             this.Controls.Add(this.label5);
