@@ -18,7 +18,7 @@ namespace EasyLightStudio
         string m_FileNameExtension;
         ImageFormat m_myImageFormat;
         BackgroundWorker m_BackgroundScanWorker;
-        Boolean m_AddPause;
+        volatile Boolean m_AddPause;
 
         /// <summary>
         /// i_animation is a zero-based index into project.Animations; the title shows it one-based.
@@ -118,6 +118,7 @@ namespace EasyLightStudio
                 // written until the user answers.
                 while (m_AddPause == true)
                 {
+                    System.Threading.Thread.Sleep(1);
                 }
                 m_Animation.LoadBitmap(i, bitmap);
                 // The frame index is zero-padded to at least four digits, e.g. root

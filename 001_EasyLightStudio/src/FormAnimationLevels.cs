@@ -41,7 +41,7 @@ namespace EasyLightStudio
 
 		private BackgroundWorker m_BackgroundScanWorker;
 
-		private bool m_AddPause;
+		private volatile bool m_AddPause;
 
 		private IContainer components;
 
@@ -548,6 +548,7 @@ namespace EasyLightStudio
 				// another frame.
 				while (this.m_AddPause)
 				{
+					System.Threading.Thread.Sleep(1);
 				}
 				this.m_Animation.LoadBitmap(i, this.m_FileFrameBitmap);
 				// Contrast runs before brightness here, as in the preview handlers, so the saved

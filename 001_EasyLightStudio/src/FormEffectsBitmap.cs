@@ -45,7 +45,7 @@ namespace EasyLightStudio
         private int m_WidthTextBoxOldValue;
         private int m_HeightTextBoxOldValue;
         private BackgroundWorker m_BackgroundScanWorker;
-        private bool m_AddPause;				// pauses the working thread while the cancel question is shown
+        private volatile bool m_AddPause;				// pauses the working thread while the cancel question is shown
         private double m_AspectRatio;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.TextBox TextBoxDuration;
@@ -849,7 +849,7 @@ namespace EasyLightStudio
             for (int i = 0; i < n; i++)
             {
                 while (m_AddPause)
-                { }
+                { System.Threading.Thread.Sleep(1); }
                 // Each file is reloaded and rescaled with the size and offset the user last
                 // applied, so every frame matches the preview.
                 m_FileFrameBitmapOriginal.Dispose();

@@ -16,7 +16,7 @@ namespace EasyLightStudio
         int m_CycleDuration_ms;
         float m_Fps;
         BackgroundWorker m_BackgroundScanWorker;
-        bool m_AddPause;
+        volatile bool m_AddPause;
         private static byte[] m_Red;
         private static byte[] m_Green;
         private static byte[] m_Blue;
@@ -200,7 +200,7 @@ namespace EasyLightStudio
             for (i_frame = 0; i_frame < m_NFrames; i_frame++)
             {
                 // AddPause
-                while (m_AddPause) ;
+                while (m_AddPause) System.Threading.Thread.Sleep(1);
                 bmp.SetBlack();
                 
                 ProcessFrame(i_frame, bmp);

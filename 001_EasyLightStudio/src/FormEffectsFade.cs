@@ -17,7 +17,7 @@ namespace EasyLightStudio
         private int m_FrameDuration;
         private int m_NFrames;
         private BackgroundWorker m_BackgroundScanWorker;
-        private bool m_AddPause;
+        private volatile bool m_AddPause;
 
         public FormEffectsFade(Project project, int position)
         {
@@ -188,9 +188,10 @@ namespace EasyLightStudio
              // Adds Frames
              for(int iFrame=0; iFrame<m_NFrames; iFrame++)
              {
-                // Spins on the worker thread while the UI thread holds the pause flag.
+                // Waits on the worker thread while the UI thread holds the pause flag.
                 while (m_AddPause)
                 {
+                    System.Threading.Thread.Sleep(1);
                     // waits until resume.
                 }
                 for (int i = 0; i < height; ++i)

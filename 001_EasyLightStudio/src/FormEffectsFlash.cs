@@ -15,7 +15,7 @@ namespace EasyLightStudio
         private int m_NFrames;
         private int m_NPixels;
         private BackgroundWorker m_BackgroundScanWorker;
-        private Boolean m_AddPause;
+        private volatile Boolean m_AddPause;
         Random m_Rand = new Random();
 
         /// <summary>
@@ -123,6 +123,7 @@ namespace EasyLightStudio
             {
                 while (m_AddPause == true)
                 {
+                    System.Threading.Thread.Sleep(1);
                 }
                 // Resetting the background each frame clears the previous frame's lit pixels.
                 bitmap.SetBackgroundColor(m_BackgroundColor);

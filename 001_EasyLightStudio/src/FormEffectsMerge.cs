@@ -14,7 +14,7 @@ namespace EasyLightStudio {
 		private Animation m_AnimationA;
 		private Animation m_AnimationB;
 		private System.ComponentModel.BackgroundWorker m_BackgroundScanWorker;
-		private bool m_AddPause;
+		private volatile bool m_AddPause;
 
 		
 		//
@@ -177,10 +177,10 @@ namespace EasyLightStudio {
 			// cancelling must remove it again at the same position.
 			m_Project.Animations.Insert(m_Position, anim);
 
-			// Each frame spins while m_AddPause is set, which holds the merge still while the
+			// Each frame waits while m_AddPause is set, which holds the merge still while the
 			// cancel question is open.
 			for (int i = 0; i < m_NFrames; ++i) {
-				while (m_AddPause) ;
+				while (m_AddPause) System.Threading.Thread.Sleep(1);
 
 				bmpOut.SetBlack();
 				m_AnimationA.LoadBitmap(i, bmpA);

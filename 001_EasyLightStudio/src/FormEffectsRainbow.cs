@@ -28,7 +28,7 @@ namespace EasyLightStudio
         private int m_offset;
 
         private BackgroundWorker m_BackgroundScanWorker;
-        private bool m_AddPause;
+        private volatile bool m_AddPause;
 
         private static byte[] m_Red = null;
         private static byte[] m_Green = null;
@@ -339,7 +339,7 @@ namespace EasyLightStudio
 
             for (iFrame = 0; iFrame < m_NFrames; iFrame++)
             {
-                while (m_AddPause == true) { }
+                while (m_AddPause == true) { System.Threading.Thread.Sleep(1); }
 
                 bmp.SetBlack();
 

@@ -42,7 +42,7 @@ namespace EasyLightStudio
         #region Functions
 
         private BackgroundWorker m_BackgroundScanWorker;
-        private bool m_AddPause;
+        private volatile bool m_AddPause;
 
         public FormEffectsText(Project project, int position)
         {
@@ -661,7 +661,7 @@ namespace EasyLightStudio
             // question is open.
             for (int f = 0; f < m_NFrames;f++)
             {
-                while (m_AddPause) ;
+                while (m_AddPause) System.Threading.Thread.Sleep(1);
 
                 // RefreshText reads m_CurrentFrame, so it must be set before each frame is drawn
                 // and saved.
