@@ -116,6 +116,8 @@ namespace EasyLightStudio
             tcpClient = new System.Net.Sockets.TcpClient();
             data_r = new byte[1024];
 
+            try
+            {
             if (Connect(tcpClient, ip, controller_name) == 0)
             {
                 if (Write(tcpClient, Encoding.ASCII.GetBytes("STOP"), 4, controller_name) == 0)
@@ -153,8 +155,11 @@ namespace EasyLightStudio
                 error_name = "error connecting for stop command";
                 iReturnCode = 1;
             }
-
-            Close(tcpClient);
+            }
+            finally
+            {
+                Close(tcpClient);
+            }
 
             return (iReturnCode);
         }
@@ -174,6 +179,8 @@ namespace EasyLightStudio
             tcpClient = new System.Net.Sockets.TcpClient();
             data_r = new byte[1024];
 
+            try
+            {
             if (Connect(tcpClient, ip, controller_name) == 0)
             {
                 if (Write(tcpClient, Encoding.ASCII.GetBytes("STAT"), 4, controller_name) == 0)
@@ -208,8 +215,11 @@ namespace EasyLightStudio
             {
                 iReturnCode = 1;
             }
-
-            Close(tcpClient);
+            }
+            finally
+            {
+                Close(tcpClient);
+            }
 
             return (iReturnCode);
         }
@@ -228,6 +238,8 @@ namespace EasyLightStudio
             tcpClient = new System.Net.Sockets.TcpClient();
             data_r = new byte[1024];
 
+            try
+            {
             if (Connect(tcpClient, ip, controller_name) == 0)
             {
                 if (Write(tcpClient, Encoding.ASCII.GetBytes("START"), 5, controller_name) == 0)
@@ -263,8 +275,11 @@ namespace EasyLightStudio
                 error_name = "no connection for start command";
                 iReturnCode = 1;
             }
-
-            Close(tcpClient);
+            }
+            finally
+            {
+                Close(tcpClient);
+            }
 
             return (iReturnCode);
         }
