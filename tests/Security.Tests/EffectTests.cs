@@ -258,5 +258,27 @@ namespace Security.Tests
 			for (int x = 0; x < 3; x++)
 				Assert.Equal(Pixel(project, 1, 0, x, 0).R == 255 ? Color.White.ToArgb() : Color.Red.ToArgb(), Pixel(project, 5, 0, x, 0).ToArgb());
 		}
+
+		[Fact]
+		public void CancelAnsweredNoLetsTheEffectRunOn()
+		{
+			// Cancel while the fade runs, answered No: the dialog stays open and the fade is added.
+			Project project = NewProject(3, 1, Color.Red, Color.Blue);
+			FormEffectsFade fade = new FormEffectsFade(project, 1);
+			Set(fade, "m_NFrames", 3);
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 20 };
+			timer.Tick += (s, e) =>
+			{
+				timer.Stop();
+				Set(fade, "m_AddPause", true); // holds the worker at its first frame
+				fade.AcceptButton.PerformClick();
+				MainFormTests.OnNextModal(f => f.DialogResult = DialogResult.No);
+				((Button)fade.CancelButton).PerformClick();
+			};
+			timer.Start();
+			Assert.True(fade.Exec());
+			Assert.Equal(3, project.Animations.Count);
+			Assert.Equal(3, ((Animation)project.Animations[1]).N_Frames);
+		}
 	}
 }

@@ -4,6 +4,8 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using EasyLightStudio;
@@ -127,6 +129,28 @@ namespace Security.Tests
 			{
 				controllers.ForEach(p => p.Kill());
 			}
+		}
+
+		[Fact]
+		public void AControllerThatResetsTheUploadLeavesNoProgressDialog()
+		{
+			// The controller reads the PROG header and resets the connection.
+			TcpListener listener = new TcpListener(IPAddress.Parse("127.0.0.110"), 3500);
+			listener.Start();
+			System.Threading.Thread controller = new System.Threading.Thread(() =>
+			{
+				TcpClient client = listener.AcceptTcpClient();
+				client.GetStream().Read(new byte[64], 0, 64);
+				client.Client.LingerState = new LingerOption(true, 0);
+				client.Client.Close();
+			});
+			controller.Start();
+			FormProgress progress = new FormProgress();
+			using (FileStream file = new FileStream(Path.GetTempFileName(), FileMode.Open))
+				Assert.ThrowsAny<IOException>(() => new Comm().SendProgram("127.0.0.110", file, 1, 512, 0, "SIGI-0110", progress));
+			controller.Join();
+			listener.Stop();
+			Assert.True(progress.IsDisposed);
 		}
 
 		[Fact]
