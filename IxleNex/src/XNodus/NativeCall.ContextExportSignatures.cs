@@ -5,7 +5,7 @@ namespace IxleNex.XNodus
 {
     internal static partial class NativeCall
     {
-        // Context-based twins of the xlt_ exports (NativeCall.6.cs): the device index of the xlt_
+        // Context-based twins of the xlt_ exports (NativeCall.ExportSignatures.cs): the device index of the xlt_
         // prototype becomes the device context. Each signature matches its dummy_ method, and the
         // fixed SizeConst values are the block sizes the callers in XNodusDeviceContextImpl pass.
 
