@@ -119,12 +119,12 @@ namespace EasyLightStudio
 			{
 				// The value is a percentage: 100 keeps each level, 200 doubles it, and 50 halves
 				// it. For example, at 150 the level 200 becomes 300 and is clipped to 255.
-				int num = i * value / 100;
-				if (num > 255)
+				int level = i * value / 100;
+				if (level > 255)
 				{
-					num = 255;
+					level = 255;
 				}
-				this.m_BrightnessMap[i] = (byte)num;
+				this.m_BrightnessMap[i] = (byte)level;
 			}
 		}
 
@@ -135,21 +135,21 @@ namespace EasyLightStudio
 			// map stays the identity. At 255 it is 259*510/(255*4) ≈ 129.5. At -255 it is 0, so
 			// every level maps to 128. The track bar range of -255..255 keeps the divisor at 4 or
 			// more.
-			double num = 259.0 * (255.0 + (double)value) / (255.0 * (259.0 - (double)value));
+			double factor = 259.0 * (255.0 + value) / (255.0 * (259.0 - value));
 			for (int i = 0; i < 256; i++)
 			{
 				// This stretches levels away from mid grey at 128. The clamps below are needed
 				// because any factor above 1 pushes the ends past 0..255.
-				double num2 = num * ((double)i - 128.0) + 128.0;
-				if (num2 < 0.0)
+				double level = factor * (i - 128.0) + 128.0;
+				if (level < 0.0)
 				{
-					num2 = 0.0;
+					level = 0.0;
 				}
-				if (num2 > 255.0)
+				if (level > 255.0)
 				{
-					num2 = 255.0;
+					level = 255.0;
 				}
-				this.m_ContrastMap[i] = (byte)num2;
+				this.m_ContrastMap[i] = (byte)level;
 			}
 		}
 
@@ -157,24 +157,21 @@ namespace EasyLightStudio
 		{
 			int width = this.m_Project.Width;
 			int height = this.m_Project.Height;
-			int num = 0;
-			int num2 = 0;
+			int rowStart = 0;
+			int index = 0;
 			// Each pixel is taken as three consecutive bytes, all run through the same map. Rows
 			// start at multiples of Stride, so any row padding is skipped.
 			for (int i = 0; i < height; i++)
 			{
-				num2 = num;
+				index = rowStart;
 				for (int j = 0; j < width; j++)
 				{
-					int num3 = (int)this.m_FileFrameBitmap.Bits[num2];
-					this.m_FileFrameBitmap.Bits[num2] = this.m_BrightnessMap[num3];
-					int num4 = (int)this.m_FileFrameBitmap.Bits[num2 + 1];
-					this.m_FileFrameBitmap.Bits[num2 + 1] = this.m_BrightnessMap[num4];
-					int num5 = (int)this.m_FileFrameBitmap.Bits[num2 + 2];
-					this.m_FileFrameBitmap.Bits[num2 + 2] = this.m_BrightnessMap[num5];
-					num2 += 3;
+					this.m_FileFrameBitmap.Bits[index] = this.m_BrightnessMap[this.m_FileFrameBitmap.Bits[index]];
+					this.m_FileFrameBitmap.Bits[index + 1] = this.m_BrightnessMap[this.m_FileFrameBitmap.Bits[index + 1]];
+					this.m_FileFrameBitmap.Bits[index + 2] = this.m_BrightnessMap[this.m_FileFrameBitmap.Bits[index + 2]];
+					index += 3;
 				}
-				num += this.m_FileFrameBitmap.Stride;
+				rowStart += this.m_FileFrameBitmap.Stride;
 			}
 		}
 
@@ -182,23 +179,19 @@ namespace EasyLightStudio
 		{
 			int width = this.m_Project.Width;
 			int height = this.m_Project.Height;
-			int num = 0;
-			int num2 = 0;
-			num = 0;
+			int rowStart = 0;
+			int index = 0;
 			for (int i = 0; i < height; i++)
 			{
-				num2 = num;
+				index = rowStart;
 				for (int j = 0; j < width; j++)
 				{
-					byte b = this.m_FileFrameBitmap.Bits[num2];
-					this.m_FileFrameBitmap.Bits[num2] = this.m_ContrastMap[(int)b];
-					byte b2 = this.m_FileFrameBitmap.Bits[num2 + 1];
-					this.m_FileFrameBitmap.Bits[num2 + 1] = this.m_ContrastMap[(int)b2];
-					byte b3 = this.m_FileFrameBitmap.Bits[num2 + 2];
-					this.m_FileFrameBitmap.Bits[num2 + 2] = this.m_ContrastMap[(int)b3];
-					num2 += 3;
+					this.m_FileFrameBitmap.Bits[index] = this.m_ContrastMap[this.m_FileFrameBitmap.Bits[index]];
+					this.m_FileFrameBitmap.Bits[index + 1] = this.m_ContrastMap[this.m_FileFrameBitmap.Bits[index + 1]];
+					this.m_FileFrameBitmap.Bits[index + 2] = this.m_ContrastMap[this.m_FileFrameBitmap.Bits[index + 2]];
+					index += 3;
 				}
-				num += this.m_FileFrameBitmap.Stride;
+				rowStart += this.m_FileFrameBitmap.Stride;
 			}
 		}
 
@@ -224,37 +217,37 @@ namespace EasyLightStudio
 			// inside (interno) or outside. For example, width 3 outside moves X by -2 and grows
 			// Width by 3.
 			pen.Alignment = PenAlignment.Center;
-			int num = (int)pen.Width;
-			if (num % 2 == 0)
+			int penWidth = (int)pen.Width;
+			if (penWidth % 2 == 0)
 			{
 				if (interno)
 				{
-					rect.X += num / 2;
-					rect.Y += num / 2;
-					rect.Width -= num;
-					rect.Height -= num;
+					rect.X += penWidth / 2;
+					rect.Y += penWidth / 2;
+					rect.Width -= penWidth;
+					rect.Height -= penWidth;
 				}
 				else
 				{
-					rect.X -= num / 2;
-					rect.Y -= num / 2;
-					rect.Width += num;
-					rect.Height += num;
+					rect.X -= penWidth / 2;
+					rect.Y -= penWidth / 2;
+					rect.Width += penWidth;
+					rect.Height += penWidth;
 				}
 			}
 			else if (interno)
 			{
-				rect.X += (num - 1) / 2;
-				rect.Y += (num - 1) / 2;
-				rect.Width -= num;
-				rect.Height -= num;
+				rect.X += (penWidth - 1) / 2;
+				rect.Y += (penWidth - 1) / 2;
+				rect.Width -= penWidth;
+				rect.Height -= penWidth;
 			}
 			else
 			{
-				rect.X -= (num + 1) / 2;
-				rect.Y -= (num + 1) / 2;
-				rect.Width += num;
-				rect.Height += num;
+				rect.X -= (penWidth + 1) / 2;
+				rect.Y -= (penWidth + 1) / 2;
+				rect.Width += penWidth;
+				rect.Height += penWidth;
 			}
 			e.Graphics.DrawRectangle(pen, rect);
 		}
@@ -265,9 +258,9 @@ namespace EasyLightStudio
 			// Whichever ratio is wider decides the fitting side, with an 80 px margin. For
 			// example, a 600x400 box and a 64x32 project give (600-80)/64 = 8.125, which is cut to
 			// 8. The view is then 512x256, centred at X = 44.
-			double num = (double)this.PictureBox.Width / (double)this.PictureBox.Height;
-			double num2 = (double)this.m_Project.Width / (double)this.m_Project.Height;
-			if (num > num2)
+			double boxRatio = (double)this.PictureBox.Width / (double)this.PictureBox.Height;
+			double projectRatio = (double)this.m_Project.Width / (double)this.m_Project.Height;
+			if (boxRatio > projectRatio)
 			{
 				this.m_ZoomFactor = (double)(this.PictureBox.Height - 80) / (double)this.m_Project.Height;
 			}
@@ -424,8 +417,8 @@ namespace EasyLightStudio
 				this.PictureBox.Cursor = Cursors.Default;
 				return;
 			}
-			double num = this.m_ZoomFactor;
-			double num2 = this.m_ZoomFactor;
+			double oldZoom = this.m_ZoomFactor;
+			double newZoom = this.m_ZoomFactor;
 			if (e.Delta > 0)
 			{
 				// Above 5 the zoom snaps down to a whole number. If the 1.25 step lands exactly on
@@ -434,15 +427,15 @@ namespace EasyLightStudio
 				this.m_ZoomFactor = 1.25 * this.m_ZoomFactor;
 				if (this.m_ZoomFactor > 5.0)
 				{
-					num2 = (double)((int)this.m_ZoomFactor);
-					if (num2 == this.m_ZoomFactor)
+					newZoom = (int)this.m_ZoomFactor;
+					if (newZoom == this.m_ZoomFactor)
 					{
-						num2 += 1.0;
+						newZoom += 1.0;
 					}
 				}
 				else
 				{
-					num2 = this.m_ZoomFactor;
+					newZoom = this.m_ZoomFactor;
 				}
 			}
 			else
@@ -450,32 +443,32 @@ namespace EasyLightStudio
 				this.m_ZoomFactor = 0.8 * this.m_ZoomFactor;
 				if (this.m_ZoomFactor > 5.0)
 				{
-					num2 = (double)((int)this.m_ZoomFactor);
-					if (num2 == this.m_ZoomFactor)
+					newZoom = (int)this.m_ZoomFactor;
+					if (newZoom == this.m_ZoomFactor)
 					{
-						num2 -= 1.0;
+						newZoom -= 1.0;
 					}
 				}
 				else
 				{
-					num2 = this.m_ZoomFactor;
+					newZoom = this.m_ZoomFactor;
 				}
 			}
-			if (num2 > 300.0)
+			if (newZoom > 300.0)
 			{
-				num2 = 300.0;
+				newZoom = 300.0;
 			}
-			if (num2 < 1.0)
+			if (newZoom < 1.0)
 			{
-				num2 = 1.0;
+				newZoom = 1.0;
 			}
 			// This keeps the project point under the cursor fixed while zooming. For example, with
 			// e.X = 100, X = 20 and a ratio of 2, the new X is 100 - 2*80 = -60.
-			this.m_ProjectViewRect.X = (int)((double)e.X - num2 / num * (double)(e.X - this.m_ProjectViewRect.X));
-			this.m_ProjectViewRect.Y = (int)((double)e.Y - num2 / num * (double)(e.Y - this.m_ProjectViewRect.Y));
-			this.m_ProjectViewRect.Width = (int)((double)this.m_Project.Width * num2);
-			this.m_ProjectViewRect.Height = (int)((double)this.m_Project.Height * num2);
-			this.m_ZoomFactor = num2;
+			this.m_ProjectViewRect.X = (int)(e.X - newZoom / oldZoom * (e.X - this.m_ProjectViewRect.X));
+			this.m_ProjectViewRect.Y = (int)(e.Y - newZoom / oldZoom * (e.Y - this.m_ProjectViewRect.Y));
+			this.m_ProjectViewRect.Width = (int)(this.m_Project.Width * newZoom);
+			this.m_ProjectViewRect.Height = (int)(this.m_Project.Height * newZoom);
+			this.m_ZoomFactor = newZoom;
 			this.CheckBitmapOut();
 			this.PictureBox.Invalidate();
 		}
@@ -573,16 +566,16 @@ namespace EasyLightStudio
 		{
 			// The reported value is the frame index, not a percentage, so it is clamped to the bar
 			// range 0..m_NFrames.
-			int num = e.ProgressPercentage;
-			if (num < 0)
+			int value = e.ProgressPercentage;
+			if (value < 0)
 			{
-				num = 0;
+				value = 0;
 			}
-			if (num > this.ProgressBar.Maximum)
+			if (value > this.ProgressBar.Maximum)
 			{
-				num = this.ProgressBar.Maximum;
+				value = this.ProgressBar.Maximum;
 			}
-			this.ProgressBar.Value = num;
+			this.ProgressBar.Value = value;
 			base.Text = string.Format(L.s("FORM_ANIM_LVLS_PRGRS"), e.ProgressPercentage, this.m_NFrames);
 		}
 
