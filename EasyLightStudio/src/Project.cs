@@ -298,8 +298,8 @@ namespace EasyLightStudio
                 int size = 0;
                 if (animMux.has_param)
                 {
-                    writer.Write((int)animMux.type);
                     writer.Write(animMux.parameters.Length);
+                    writer.Write((int)animMux.type);
                     writer.Write(animMux.parameters);
                 }
                 else

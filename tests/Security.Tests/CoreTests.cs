@@ -23,7 +23,8 @@ namespace Security.Tests
 			project.AddLEDByAddress(0, 0, 3, 0, false);
 			project.AddLEDByAddress(1, 0, 3, 2, false);
 			project.AddLEDByAddress(5, 3, 7, 15, false);
-			Animation animation = new Animation(project) { Name = "one", Frame_Duration_us = 40000, N_Frames = 1, GPIO = 5 };
+			Animation animation = new Animation(project) { Name = "one", Frame_Duration_us = 40000, N_Frames = 1, GPIO = 5,
+				has_param = true, type = Animation.AnimType.RAINBOW, parameters = new byte[] { 7, 8, 9 } };
 			DirectBitmap frame = new DirectBitmap(6, 4, false);
 			frame.SetPixel(2, 1, Color.FromArgb(10, 20, 30));
 			animation.SaveBitmap(0, frame);
@@ -43,6 +44,8 @@ namespace Security.Tests
 			Assert.Equal(3, c3.nLEDs + c7.nLEDs);
 			Animation read = (Animation)opened.Animations[0];
 			Assert.Equal(("one", 40000, 1, (byte)5), (read.Name, read.Frame_Duration_us, read.N_Frames, read.GPIO));
+			Assert.Equal(Animation.AnimType.RAINBOW, read.type);
+			Assert.Equal(new byte[] { 7, 8, 9 }, read.parameters);
 			DirectBitmap back = new DirectBitmap(6, 4, false);
 			read.LoadBitmap(0, back);
 			Assert.Equal(frame.Bits, back.Bits);
