@@ -17,6 +17,7 @@ namespace EasyLightStudio
         float m_Fps;
         BackgroundWorker m_BackgroundScanWorker;
         volatile bool m_AddPause;
+        Animation m_Animation;
         private static byte[] m_Red;
         private static byte[] m_Green;
         private static byte[] m_Blue;
@@ -132,6 +133,8 @@ namespace EasyLightStudio
                    new DoWorkEventHandler(BackgroundScanWorker_AddFrames);
             m_BackgroundScanWorker.ProgressChanged += 
                    new ProgressChangedEventHandler(BackgroundScanWorker_AddFramesProgress);
+            m_BackgroundScanWorker.RunWorkerCompleted +=
+                   new RunWorkerCompletedEventHandler(BackgroundScanWorker_AddFramesCompleted);
             m_BackgroundScanWorker.RunWorkerAsync();
         }
 
@@ -189,7 +192,7 @@ namespace EasyLightStudio
             Animation animation;
 
 
-            animation = new Animation(m_Project);
+            m_Animation = animation = new Animation(m_Project);
             animation.N_Frames = m_NFrames;
             animation.Frame_Duration_us = m_FrameDuration_ms * 1000;
             animation.Duration_us = animation.Frame_Duration_us * animation.N_Frames;
@@ -233,12 +236,30 @@ namespace EasyLightStudio
             ProgressBar.Value = p;
             this.Text = string.Format(L.s("Time lapse: {0}/{1}"), e.ProgressPercentage, m_NFrames);
         }
+
+        //
+        // A run that failed takes back the animation it inserted, tells why and closes as cancelled
+        //
+        private void BackgroundScanWorker_AddFramesCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error == null) return;
+            m_Project.Animations.Remove(m_Animation);
+            MessageBox.Show(e.Error.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            this.DialogResult = DialogResult.Cancel;
+        }
         #region Controles
 
         private void TextBoxFrameDuration_Leave(object sender, EventArgs e)
         {
             m_nLastEdit = -1;
-            if (!int.TryParse(TextBoxFrameDuration.Text, out m_FrameDuration_ms)) return;
+            int frameDuration;
+            // Text that is not a number or is below 1 brings back the last value that was accepted.
+            if (!int.TryParse(TextBoxFrameDuration.Text, out frameDuration) || frameDuration < 1)
+            {
+                TextBoxFrameDuration.Text = m_FrameDuration_ms.ToString();
+                return;
+            }
+            m_FrameDuration_ms = frameDuration;
             m_Fps = 1000 / m_FrameDuration_ms;
             m_Duration_ms = m_NFrames * m_FrameDuration_ms;
 
@@ -258,7 +279,13 @@ namespace EasyLightStudio
         private void TextBoxCycleDuration_Leave(object sender, EventArgs e)
         {
             m_nLastEdit = -1;
-            if (!int.TryParse(TextBoxCycleDuration.Text, out m_CycleDuration_ms)) return;
+            int cycleDuration;
+            if (!int.TryParse(TextBoxCycleDuration.Text, out cycleDuration) || cycleDuration < 1)
+            {
+                TextBoxCycleDuration.Text = m_CycleDuration_ms.ToString();
+                return;
+            }
+            m_CycleDuration_ms = cycleDuration;
 
 
         }

@@ -307,8 +307,6 @@ namespace EasyLightStudio {
 			m_BackgroundScanWorker.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(BackgroundScanWorker_AddFramesProgress);
 
 			m_BackgroundScanWorker.RunWorkerAsync();
-
-			DialogResult = DialogResult.OK;
 		}
 
 		//

@@ -379,11 +379,15 @@ namespace EasyLightStudio
         {
             m_nLastEdit = -1;
 
-            if (!int.TryParse(TextBoxFrameDuration.Text, out m_FrameDuration_ms))
+            int frameDuration;
+            // Text that is not a number or is below 1 brings back the last value that was accepted.
+            if (!int.TryParse(TextBoxFrameDuration.Text, out frameDuration) || frameDuration < 1)
             {
+                TextBoxFrameDuration.Text = m_FrameDuration_ms.ToString();
                 return;
             }
 
+            m_FrameDuration_ms = frameDuration;
             m_Fps = 1000 / m_FrameDuration_ms;
             m_Duration_ms = m_NFrames * m_FrameDuration_ms;
             TextBoxFps.Text = m_Fps.ToString();
@@ -407,13 +411,25 @@ namespace EasyLightStudio
         {
             m_nLastEdit = -1;
 
-            int.TryParse(TextBoxCycleDuration.Text, out m_CycleDuration_ms);
+            int cycleDuration;
+            if (!int.TryParse(TextBoxCycleDuration.Text, out cycleDuration) || cycleDuration < 1)
+            {
+                TextBoxCycleDuration.Text = m_CycleDuration_ms.ToString();
+                return;
+            }
+            m_CycleDuration_ms = cycleDuration;
         }
 
         private void TextBoxCycleLength_Leave(object sender, EventArgs e)
         {
             m_nLastEdit = -1;
-            int.TryParse(TextBoxCycleLength.Text, out m_CycleLength);
+            int cycleLength;
+            if (!int.TryParse(TextBoxCycleLength.Text, out cycleLength) || cycleLength < 1)
+            {
+                TextBoxCycleLength.Text = m_CycleLength.ToString();
+                return;
+            }
+            m_CycleLength = cycleLength;
         }
 
         private void TextBoxFrameDuration_KeyDown(object sender, KeyEventArgs e)

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -44,7 +45,11 @@ namespace Security.Tests
 			BackgroundWorker worker = (BackgroundWorker)Get(form, "m_BackgroundScanWorker");
 			Exception error = null;
 			worker.RunWorkerCompleted += (s, e) => error = e.Error;
+			// Held at its first frame, the worker has made nothing yet: the dialog stays open.
+			Set(form, "m_AddPause", true);
 			Call(form, "ButtonOK_Click", null, EventArgs.Empty);
+			Assert.Equal(DialogResult.None, form.DialogResult);
+			Set(form, "m_AddPause", false);
 			for (int i = 0; i < 1000 && worker.IsBusy; i++)
 			{
 				Application.DoEvents();
@@ -159,6 +164,56 @@ namespace Security.Tests
 			Ok(rainbow);
 			Assert.Equal(new[] { Color.Red.ToArgb(), Color.Lime.ToArgb(), Color.Cyan.ToArgb() },
 				new[] { Pixel(project, 1, 0, 0, 0).ToArgb(), Pixel(project, 1, 0, 1, 2).ToArgb(), Pixel(project, 1, 1, 0, 2).ToArgb() });
+		}
+
+		[Fact]
+		public void BadTimesInColourChangeAndRainbowKeepTheLastGoodValue()
+		{
+			Project project = NewProject(2, 3);
+			FormEffectsColorChange change = new FormEffectsColorChange(project, 0);
+			((TextBox)Get(change, "TextBoxCycleDuration")).Text = "abc";
+			Call(change, "TextBoxCycleDuration_Leave", null, EventArgs.Empty);
+			((TextBox)Get(change, "TextBoxFrameDuration")).Text = "0";
+			Call(change, "TextBoxFrameDuration_Leave", null, EventArgs.Empty);
+			Assert.Equal((5000, 100, "5000"), ((int)Get(change, "m_CycleDuration_ms"), (int)Get(change, "m_FrameDuration_ms"), ((TextBox)Get(change, "TextBoxCycleDuration")).Text));
+
+			FormEffectsRainbow rainbow = new FormEffectsRainbow(project, 0);
+			((TextBox)Get(rainbow, "TextBoxCycleLength")).Text = "0";
+			Call(rainbow, "TextBoxCycleLength_Leave", null, EventArgs.Empty);
+			((TextBox)Get(rainbow, "TextBoxCycleDuration")).Text = "x";
+			Call(rainbow, "TextBoxCycleDuration_Leave", null, EventArgs.Empty);
+			((TextBox)Get(rainbow, "TextBoxFrameDuration")).Text = "0";
+			Call(rainbow, "TextBoxFrameDuration_Leave", null, EventArgs.Empty);
+			Assert.Equal((20, 5000, 100), ((int)Get(rainbow, "m_CycleLength"), (int)Get(rainbow, "m_CycleDuration_ms"), (int)Get(rainbow, "m_FrameDuration_ms")));
+		}
+
+		[Fact]
+		public void AColourChangeThatFailsSaysWhyAndAddsNothing()
+		{
+			Project project = NewProject(2, 1);
+			FormEffectsColorChange change = new FormEffectsColorChange(project, 0);
+			Set(change, "m_CycleDuration_ms", 0); // the frames divide by it
+			string shown = null;
+			int ticks = 0;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 20 };
+			timer.Tick += (s, e) =>
+			{
+				if (ticks++ == 0)
+					change.AcceptButton.PerformClick();
+				Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f != change);
+				if (box != null)
+				{
+					shown = box.Text;
+					box.DialogResult = DialogResult.OK;
+				}
+				if (ticks == 250)
+					change.DialogResult = DialogResult.Abort; // the dialog was left open
+			};
+			timer.Start();
+			Assert.False(change.Exec());
+			timer.Stop();
+			Assert.NotNull(shown);
+			Assert.Empty(project.Animations);
 		}
 
 		[Fact]
