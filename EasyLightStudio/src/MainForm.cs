@@ -578,6 +578,8 @@ namespace EasyLightStudio
 				DialogResult r = MessageBox.Show(L.s("FILE_SAV_MSG"),L.s("FILE_SAV_MSG_TITLE"),MessageBoxButtons.YesNoCancel,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button3);
 				if (r == DialogResult.Cancel) e.Cancel = true;
 				if (r == DialogResult.Yes) MenuFileSave_Click(sender, e);
+				// A Save As that was cancelled leaves the project unsaved: the window stays open.
+				if (r == DialogResult.Yes && m_Project.IsToSave) e.Cancel = true;
 			}
 		}
 
@@ -589,6 +591,7 @@ namespace EasyLightStudio
 				r = MessageBox.Show(L.s("FILE_SAV_MSG"),L.s("FILE_SAV_MSG_TITLE"),MessageBoxButtons.YesNoCancel,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button3);
 				if (r == DialogResult.Cancel) return;
 				if (r == DialogResult.Yes) MenuFileSave_Click(sender, e);
+				if (r == DialogResult.Yes && m_Project.IsToSave) return;
 			}
 			FormNewProject NewForm = new FormNewProject();
 			if (NewForm.ShowDialog() == DialogResult.Cancel ) return;
@@ -610,6 +613,7 @@ namespace EasyLightStudio
 				r = MessageBox.Show(L.s("FILE_SAV_MSG"),L.s("FILE_SAV_MSG_TITLE"),MessageBoxButtons.YesNoCancel,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button3);
 				if (r == DialogResult.Cancel) return;
 				if (r == DialogResult.Yes) MenuFileSave_Click(sender, e);
+				if (r == DialogResult.Yes && m_Project.IsToSave) return;
 			}
 			OpenFileDialog OpenDialog = new OpenFileDialog();
 			OpenDialog.InitialDirectory = Globals.Preferences.LastPath;
@@ -618,6 +622,7 @@ namespace EasyLightStudio
 			if(Globals.IsCommandLineFile)
 			{
 				OpenFileName = Globals.CommandLineFile;
+				Globals.IsCommandLineFile = false;
 			}
 			else
 			{
@@ -633,7 +638,6 @@ namespace EasyLightStudio
 			Globals.Preferences.LastPath = Path.GetDirectoryName(OpenFileName);
 			Globals.Preferences.Save();
 			m_Project.Open(OpenFileName);
-			Globals.IsCommandLineFile = false;
 			m_ProjectViewManager.Reset();
 			m_Project.IsToSave   = false;
 			m_Project.IsToCompile= false;
@@ -1314,7 +1318,7 @@ namespace EasyLightStudio
 
 			Random rnd = new Random();
 			int seed = rnd.Next();
-			Globals.Smart.SendEndProg((uint)seed);
+			if(status == 0) Globals.Smart.SendEndProg((uint)seed);
 			Globals.Smart.CloseDevice();
 			fs.Close();
 			fprg.Close();
@@ -1449,12 +1453,12 @@ namespace EasyLightStudio
 				files.Add(fs);
 				binreaders.Add(new BinaryReader(fs));
 			}
+			int status = 0;
 			for(int j=0; j<nfiles; j++)
 			{
 				NetController net = networks.Values.ElementAt(j);
 				FileStream fs = (FileStream)files[j];
 				BinaryReader br = (BinaryReader)binreaders[j];
-				int status = 0;
 				int len = (int) (fs.Length/512);
 				byte[] buf;
 				int ad = net.Address;
@@ -1469,7 +1473,11 @@ namespace EasyLightStudio
 						break;
 					}
 				}
-				if(status==1)break;
+				if(status==1)
+				{
+					Globals.Smart.CloseDevice();
+					break;
+				}
 				Random r = new Random();
 				int seed = r.Next();
 				Globals.Smart.SendEndProg((uint)seed);
@@ -1480,7 +1488,8 @@ namespace EasyLightStudio
 				FileStream fs = (FileStream)files[i];
 				fs.Close();
 			}
-			MessageBox.Show(L.s("PROG_OK"));
+			if(status == 0) MessageBox.Show(L.s("PROG_OK"));
+			else MessageBox.Show(L.s("PROG_KO"));
 		}
 
 		private void MenuNetworkSendPacksAllNOSMART_Click(object sender, System.EventArgs e)
@@ -1645,6 +1654,7 @@ namespace EasyLightStudio
 					ControllerTreeView.Nodes.Add(tn);
 				}
 				if(ControllerTreeView.SelectedNode != null) m_Project.SelectedControllerAddress = (int)ControllerTreeView.SelectedNode.Tag;
+				else m_Project.SelectedControllerAddress = -1;
 				RefreshControllerContextMenu();
 				return;
 			}

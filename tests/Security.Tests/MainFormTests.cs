@@ -80,6 +80,25 @@ namespace Security.Tests
 			Assert.Equal((5, 1), (form.m_Project.Width, form.m_Project.Animations.Count));
 			Assert.True(form.m_Project.ControllersMap.ContainsKey(4));
 			Assert.Contains(project.FileName + " - " + L.s("WORD_DEMO_LABEL"), form.Text);
+
+			// A file that is not a project is refused once; File > Open then asks for another.
+			Globals.IsCommandLineFile = true;
+			Globals.CommandLineFile = Path.ChangeExtension(project.FileName, ".txt");
+			OnNextModal(Ok);
+			new MainForm();
+			Assert.False(Globals.IsCommandLineFile);
+		}
+
+		[Fact]
+		public void AnUnsavedProjectStaysWhenItsSaveAsIsCancelled()
+		{
+			MainForm form = new MainForm();
+			form.m_Project.IsToSave = true;
+			FormClosingEventArgs closing = new FormClosingEventArgs(CloseReason.UserClosing, false);
+			OnNextModal(f => { Yes(f); OnNextModal(d => d.DialogResult = DialogResult.Cancel); });
+			typeof(MainForm).GetMethod("OnClosing", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object), typeof(FormClosingEventArgs) }, null)
+				.Invoke(form, new object[] { form, closing });
+			Assert.True(closing.Cancel);
 		}
 
 		[Fact]

@@ -215,12 +215,20 @@ namespace Security.Tests
 				// Unplugged after the scan: SendData fails.
 				File.Delete(device);
 				Assert.Equal(L.s("PROG_KO"), Run(form, "MenuNetworkSendPack_Click").Last());
+				Assert.Equal(L.s("PROG_KO"), Run(form, "MenuNetworkSendPacksAll_Click").Last());
 
 				// Configure gives the device a new address; the tree is scanned again.
 				File.WriteAllBytes(device, new byte[0]);
 				Run(form, "MenuNetworkConfig_Click", f => { f.Controls.Find("TextBoxAddress", true)[0].Text = "7"; f.AcceptButton.PerformClick(); });
 				Assert.True(File.Exists(Path.Combine(devices, "7")));
 				Assert.Equal(new object[] { 7 }, Tree(form).Nodes.Cast<TreeNode>().Select(n => n.Tag));
+
+				// A scan that finds no device leaves no controller selected.
+				Assert.NotEqual(IntPtr.Zero, Tree(form).Handle); // Mono selects only in a tree that has its handle
+				Select(form, 7);
+				File.Delete(Path.Combine(devices, "7"));
+				Run(form, "MenuNetworkScan_Click");
+				Assert.Equal(-1, form.m_Project.SelectedControllerAddress);
 			}
 			finally
 			{
